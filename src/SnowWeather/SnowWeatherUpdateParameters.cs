@@ -1,0 +1,11 @@
+using Bellabex.Modules.SnowWeather.Tempus;
+
+namespace Bellabex.Modules.SnowWeather
+{
+    /// <summary>
+    /// Represents weather update parameters.
+    /// </summary>
+    public class SnowWeatherUpdateParameters : IUpdateParameters
+    {
+    }
+}
