@@ -1,5 +1,6 @@
 using RestSharp;
 using System;
+using System.Configuration;
 using Bellabex.Modules.Ads.Model;
 using Dymbrary.Database;
 using Bellabex.Modules.GenericAdmin;
@@ -21,7 +22,10 @@ namespace Bellabex.Modules.Ads
 
     public static class AdsWrapper
     {
-        public const string WebServiceUrl = "https://annonces.example/api/annonces";
+        /// <summary>
+        /// The host's appSettings key AdsWebServiceUrl, else the ads server's address.
+        /// </summary>
+        public static readonly string WebServiceUrl = ConfigurationManager.AppSettings["AdsWebServiceUrl"] ?? "https://annonces.example/api/annonces";
 
         /// <summary>
         /// One client is shared by all requests, and each resource is resolved against

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Configuration;
 using Bellabex.Modules.GenericAdmin.Models;
 using Newtonsoft.Json;
 using RestSharp;
@@ -24,7 +25,10 @@ namespace Bellabex.Modules.Games
 
     public class GamesManager
     {
-        public const string WebServiceUrl = "http://games.example/";
+        /// <summary>
+        /// The host's appSettings key GamesWebServiceUrl, else the games server's address.
+        /// </summary>
+        public static readonly string WebServiceUrl = ConfigurationManager.AppSettings["GamesWebServiceUrl"] ?? "http://games.example/";
         private static RestClient _restClient;
         private static GamesManager _instance;
 

@@ -3,8 +3,6 @@ using Bellabex.Modules.GenericAdmin.Models;
 using Bellabex.Modules.GenericAdmin.UpdateModel;
 using RestSharp;
 using System.Transactions;
-using Bellabex.Modules.Configuration.Model;
-using Bellabex.Modules.Tools;
 
 namespace Bellabex.Modules.GenericAdmin
 {

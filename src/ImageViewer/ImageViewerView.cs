@@ -5,7 +5,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
 using Bellabex.Modules.ImageViewer;
-using Norbezo.UiElements.DataLists;
+using Dymbrary.UiElements.DataLists;
 
 namespace Bellabex.Modules.ImageViewer
 {

@@ -2,8 +2,7 @@ using System;
 using System.Collections.ObjectModel;
 using System.ComponentModel.Composition;
 using System.IO;
-using Norbezo.Utils;
-using Norbezo.ViewModels;
+using Dymbrary.ViewModels;
 
 namespace Bellabex.Modules.ImageViewer
 {

@@ -1,4 +1,4 @@
-using Norbezo.ViewModels;
+using Dymbrary.ViewModels;
 
 namespace Bellabex.Modules.SnowWeather
 {

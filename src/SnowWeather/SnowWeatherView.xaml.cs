@@ -6,7 +6,7 @@ using System.Timers;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Threading;
-using Norbezo;
+using Dymbrary;
 using Bellabex.Data.Client;
 using Bellabex.Data.Widgets;
 using Bellabex.Enumerations;

@@ -7,8 +7,8 @@ using System.ServiceModel.Syndication;
 using System.Windows.Input;
 using System.Xml;
 using System.Xml.Linq;
-using Norbezo.Models;
-using Norbezo.ViewModels;
+using Dymbrary.Models;
+using Dymbrary.ViewModels;
 using Prism.Commands;
 
 namespace Bellabex.Modules.SnowWeather

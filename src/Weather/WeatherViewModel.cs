@@ -1,4 +1,4 @@
-using Norbezo.ViewModels;
+using Dymbrary.ViewModels;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -7,7 +7,7 @@ using System.ComponentModel.Composition;
 using System.Xml.Linq;
 using System.Collections.ObjectModel;
 using System.Windows.Media;
-using Norbezo.Localization;
+using Dymbrary.Localization;
 using System.Globalization;
 
 namespace Bellabex.Modules.Weather

@@ -10,9 +10,9 @@ using System.Windows.Media;
 using System.Windows.Media.Animation;
 using NLog;
 using Xilium.CefGlue.WPF;
-using Norbezo.VirtualKeyboard;
-using Norbezo.VirtualKeyboard.Event;
-using Norbezo.VirtualKeyboard.View;
+using Dymbrary.VirtualKeyboard;
+using Dymbrary.VirtualKeyboard.Event;
+using Dymbrary.VirtualKeyboard.View;
 using System.ComponentModel.Composition.Hosting;
 using System.Windows.Threading;
 

@@ -1,4 +1,4 @@
-using Norbezo.Database;
+using Dymbrary.Database;
 
 namespace Bellabex.Modules.GenericAdmin.UpdateModel
 {

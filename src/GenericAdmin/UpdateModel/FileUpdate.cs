@@ -1,6 +1,5 @@
 using System.Linq;
 using Bellabex.Modules.GenericAdmin.UpdateModel.Media;
-using Bellabex.Modules.Multimedia.Model;
 using Newtonsoft.Json;
 
 namespace Bellabex.Modules.GenericAdmin.UpdateModel

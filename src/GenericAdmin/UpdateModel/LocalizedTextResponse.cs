@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+
 namespace Bellabex.Modules.GenericAdmin.UpdateModel
 {
     /// <summary>
@@ -5,12 +7,14 @@ namespace Bellabex.Modules.GenericAdmin.UpdateModel
     /// </summary>
     public class LocalizedTextResponse
     {
+        public List<LocalizationResponse> Localizations { get; set; }
+
         /// <summary>
         /// Locale of the textual content.
         /// </summary>
         public string Locale { get; set; }
         /// <summary>
-        /// Text content.
+        /// Text content. AdsManager uses this Value as the ad name and does not read Localizations.
         /// </summary>
         public string Value { get; set; }
     }

@@ -5,6 +5,10 @@ namespace Bellabex.Modules.GenericAdmin.UpdateModel
     /// </summary>
     public class MediaObjectResponse : DeletableResponse
     {
+        /// <summary>
+        /// Expected file length in bytes. It is compared with the downloaded file to decide whether
+        /// to fetch the file again.
+        /// </summary>
         public int Size { get; set; }
 
         public string MimeType { get; set; }

@@ -1,7 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
-using Norbezo.Utils;
+using Dymbrary.Utils;
 using Bellabex.Modules.Horoscope.Model;
 
 namespace Bellabex.Modules.Horoscope.View

@@ -4,11 +4,11 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Xml.Linq;
 using System.IO;
-using Norbezo.Localization;
-using Norbezo.Utils;
-using Norbezo.ViewModels;
+using Dymbrary.Localization;
+using Dymbrary.Utils;
+using Dymbrary.ViewModels;
 using Bellabex.Modules.Horoscope.Model;
-using Norbezo.Models;
+using Dymbrary.Models;
 
 namespace Bellabex.Modules.Horoscope.ViewModel
 {

@@ -1,5 +1,5 @@
 using System.ComponentModel.Composition;
-using Norbezo.ViewModels;
+using Dymbrary.ViewModels;
 using Bellabex.Modules.Horoscope.Model;
 
 namespace Bellabex.Modules.Horoscope.ViewModel

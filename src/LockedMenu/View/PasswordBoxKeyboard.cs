@@ -1,6 +1,6 @@
-using Norbezo.VirtualKeyboard;
-using Norbezo.VirtualKeyboard.Event;
-using Norbezo.VirtualKeyboard.ViewModel;
+using Dymbrary.VirtualKeyboard;
+using Dymbrary.VirtualKeyboard.Event;
+using Dymbrary.VirtualKeyboard.ViewModel;
 using Bellabex.Modules.LockedMenu.Events;
 using Bellabex.Modules.LockedMenu.ViewModel;
 using Prism.Events;
@@ -287,7 +287,7 @@ namespace Bellabex.Modules.LockedMenu.View
 			// the value.
 			var passwordBox = sender as PasswordBox;
 			if(passwordBox != null)
-                Norbezo.AttachedProperties.PasswordBoxAttachedProperties.SetEncryptedPassword(passwordBox, passwordBox.SecurePassword);
+                Dymbrary.AttachedProperties.PasswordBoxAttachedProperties.SetEncryptedPassword(passwordBox, passwordBox.SecurePassword);
 		}
 
 		public void ResetPassword()

@@ -1,6 +1,6 @@
-using Norbezo.UiElements.Buttons;
-using Norbezo.VirtualKeyboard.View;
-using Norbezo.VirtualKeyboard.ViewModel;
+using Dymbrary.UiElements.Buttons;
+using Dymbrary.VirtualKeyboard.View;
+using Dymbrary.VirtualKeyboard.ViewModel;
 using Bellabex.Modules.LockedMenu.ViewModel;
 using System;
 using System.ComponentModel;
@@ -44,7 +44,7 @@ namespace Bellabex.Modules.LockedMenu.View
 			Loaded += this.OnLoaded;
 			Unloaded+=this.OnUnloaded;
 
-			Norbezo.Localization.ResourceManagerService.RegisterManager("LockedMenuStrings", Bellabex.Modules.LockedMenu.Resources.LockedMenuStrings.ResourceManager, true);
+			Dymbrary.Localization.ResourceManagerService.RegisterManager("LockedMenuStrings", Bellabex.Modules.LockedMenu.Resources.LockedMenuStrings.ResourceManager, true);
 
 		}
 

@@ -1,7 +1,7 @@
-using Norbezo.Localization;
-using Norbezo.Models;
-using Norbezo.VirtualKeyboard;
-using Norbezo.ViewModels;
+using Dymbrary.Localization;
+using Dymbrary.Models;
+using Dymbrary.VirtualKeyboard;
+using Dymbrary.ViewModels;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -88,7 +88,7 @@ namespace Bellabex.Modules.LockedMenu.ViewModel
         {
             get {
                 ELanguage language;
-                ELanguageExtensions.TryParse(Norbezo.Localization.ResourceManagerService.CurrentLocale.Name, out language);
+                ELanguageExtensions.TryParse(Dymbrary.Localization.ResourceManagerService.CurrentLocale.Name, out language);
                 if(LocalizedLabel.ContainsKey(language))
                 {
                     return LocalizedLabel[language];
@@ -99,7 +99,7 @@ namespace Bellabex.Modules.LockedMenu.ViewModel
             set
             {
                 ELanguage language;
-                ELanguageExtensions.TryParse(Norbezo.Localization.ResourceManagerService.CurrentLocale.Name, out language);
+                ELanguageExtensions.TryParse(Dymbrary.Localization.ResourceManagerService.CurrentLocale.Name, out language);
                 // Writes under the current language only, leaving the other languages unchanged.
                 LocalizedLabel[language] = value;
                 OnPropertyChanged("ButtonLabel");
@@ -146,10 +146,10 @@ namespace Bellabex.Modules.LockedMenu.ViewModel
 
 		public MenuControlViewModel()
         {
-            Norbezo.Localization.ResourceManagerService.LocaleChanged+=this.OnLocaleChanged;
+            Dymbrary.Localization.ResourceManagerService.LocaleChanged+=this.OnLocaleChanged;
         }
 
-		private  void OnLocaleChanged(object sender, Norbezo.Localization.LocaleChangedEventArgs e)
+		private  void OnLocaleChanged(object sender, Dymbrary.Localization.LocaleChangedEventArgs e)
 		{
 			// Reading and writing back the label raises PropertyChanged, so bindings refresh in
 			// the new language. If the new language has no label, a null entry is stored for it.

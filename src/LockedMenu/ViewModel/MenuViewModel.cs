@@ -3,8 +3,8 @@ using Prism.Commands;
 using System.Collections.ObjectModel;
 using System.Windows;
 using System.Windows.Input;
-using Norbezo.UiElements;
-using Norbezo.ViewModels;
+using Dymbrary.UiElements;
+using Dymbrary.ViewModels;
 
 namespace Bellabex.Modules.LockedMenu.ViewModel
 {

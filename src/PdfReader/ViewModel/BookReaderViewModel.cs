@@ -4,7 +4,7 @@ using System.Linq;
 using System.Windows.Controls;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
-using Norbezo.ViewModels;
+using Dymbrary.ViewModels;
 using System.Collections.ObjectModel;
 
 namespace Bellabex.Modules.PdfReader.ViewModel

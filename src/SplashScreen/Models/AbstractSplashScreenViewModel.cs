@@ -1,6 +1,6 @@
 using System;
 using System.Collections.ObjectModel;
-using Norbezo.ViewModels;
+using Dymbrary.ViewModels;
 using Bellabex.LicenseCheck.Models;
 using Bellabex.Modules.SplashScreen.ViewModels;
 

@@ -1,7 +1,7 @@
 using System;
 using System.Windows;
 using System.Windows.Input;
-using Norbezo.ViewModels;
+using Dymbrary.ViewModels;
 using Prism.Commands;
 
 namespace Bellabex.Modules.SplashScreen.ViewModels

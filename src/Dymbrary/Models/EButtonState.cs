@@ -1,0 +1,8 @@
+namespace Dymbrary.Models
+{
+    public enum EButtonState
+    {
+        Disable,
+        MouseOver
+    }
+}
