@@ -1,4 +1,3 @@
-using Bellabex.Modules.SnowWeather.Tempus;
 
 namespace Bellabex.Modules.SnowWeather
 {

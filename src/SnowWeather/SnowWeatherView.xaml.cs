@@ -7,13 +7,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Threading;
 using Dymbrary;
-using Bellabex.Data.Client;
-using Bellabex.Data.Widgets;
-using Bellabex.Enumerations;
-using Bellabex.Enumerations.Extensions;
-using Bellabex.Global;
-using Bellabex.Global.Interfaces;
-using Bellabex.Modules.SnowWeather.Properties;
 using RestSharp;
 
 namespace Bellabex.Modules.SnowWeather

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.ObjectModel;
 using System.ComponentModel.Composition;
+using System.Configuration;
 using System.Globalization;
 using System.Linq;
 using System.ServiceModel.Syndication;
@@ -350,6 +351,12 @@ namespace Bellabex.Modules.SnowWeather
 
         #endregion
 
+        /// <summary>
+        /// The host's appSettings key SnowFeedUrl, else the station's feed address.
+        /// </summary>
+        private static readonly string SnowFeedUrl = ConfigurationManager.AppSettings["SnowFeedUrl"]
+            ?? "http://wcf.tourinsoft.com/Syndication/anmsm/YOUR_SYNDICATION_ID/Objects?$filter=substringof('STATANMSM01730052',STATION)";
+
         #region ctor
 
         /// <summary>
@@ -477,9 +484,7 @@ namespace Bellabex.Modules.SnowWeather
             try
             {
                 var d = (XNamespace)"http://schemas.microsoft.com/ado/2007/08/dataservices";
-                XmlReader reader =
-                    XmlReader.Create(
-                        "http://wcf.tourinsoft.com/Syndication/anmsm/YOUR_SYNDICATION_ID/Objects?$filter=substringof('STATANMSM01730052',STATION)");
+                XmlReader reader = XmlReader.Create(SnowFeedUrl);
 
                 var feed = SyndicationFeed.Load(reader);
                 reader.Close();

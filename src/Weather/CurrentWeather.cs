@@ -5,8 +5,6 @@ using System.Windows.Controls.Primitives;
 using System.Windows.Threading;
 using System.Globalization;
 using System.ComponentModel.Composition;
-using Prism.Regions;
-using Dymbrary.Helpers;
 using Dymbrary.Localization;
 
 namespace Bellabex.Modules.Weather

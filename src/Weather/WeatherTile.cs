@@ -5,10 +5,8 @@ using System.Windows.Controls.Primitives;
 using System.Windows.Threading;
 using System.Globalization;
 using System.ComponentModel.Composition;
-using Dymbrary.Helpers;
 using Dymbrary.Localization;
 using Bellabex.Properties;
-using Prism.Regions;
 
 namespace Bellabex.Modules.Weather
 {

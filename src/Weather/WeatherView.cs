@@ -2,11 +2,8 @@ using System.ComponentModel.Composition;
 using System.Windows;
 using System.Windows.Controls.Primitives;
 using Dymbrary.Localization;
-using Dymbrary.Helpers;
 using Bellabex.Properties;
 using Prism.Commands;
-using Prism.Logging;
-using Prism.Regions;
 using System.Windows.Controls;
 
 namespace Bellabex.Modules.Weather
@@ -46,7 +43,7 @@ namespace Bellabex.Modules.Weather
 
             // Registers WeatherResources under the same name WeatherTile uses.
             ResourceManagerService.RegisterManager("WeatherResources", WeatherResources.ResourceManager, true);
-
+            Loaded += OnLoaded;
         }
         private void OnLoaded(object sender, RoutedEventArgs e)
         {

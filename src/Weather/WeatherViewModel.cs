@@ -53,6 +53,9 @@ namespace Bellabex.Modules.Weather
 
         public EWeatherMode Mode { get; set; }
 
+        // The table the current condition was read from: WeatherResources or WeatherResourcesOWM.
+        private System.Resources.ResourceManager _conditionResources;
+
         [ImportingConstructor]
         public WeatherViewModel()
         {
@@ -73,7 +76,7 @@ namespace Bellabex.Modules.Weather
                 Console.WriteLine(this.CurrentWeather); 
                 if (this.CurrentWeather != null)
                 {
-                    Object obj = Properties.Resources.ResourceManager.GetObject("Code_" + this.CurrentWeather.ConditionCode, System.Globalization.CultureInfo.CurrentCulture);
+                    Object obj = _conditionResources.GetObject("Code_" + this.CurrentWeather.ConditionCode, System.Globalization.CultureInfo.CurrentCulture);
                     // When the lookup finds nothing, the previously shown condition text is kept.
                     if (obj != null)
                         this.CurrentWeather.Condition = obj.ToString();
@@ -151,6 +154,7 @@ namespace Bellabex.Modules.Weather
             CurrentWeather.Wind = double.TryParse(windElement.Attribute("speed").Value, NumberStyles.Number, CultureInfo.CreateSpecificCulture("en-US"), out double result3) ? Math.Floor(result3 * 1.609344) + " km/h" : "N/A";
             CurrentWeather.TempC = double.TryParse(conditionElement.Attribute("temp").Value, NumberStyles.Number, CultureInfo.CreateSpecificCulture("en-US"), out double result4) ? Math.Floor((result4 - 32) / 1.8) + "°" : "N/A";
             // The lookup result is dereferenced directly, so a code with no resource entry throws.
+            _conditionResources = Properties.WeatherResources.ResourceManager;
             CurrentWeather.Condition = Properties.WeatherResources.ResourceManager.GetObject("Code_" + CurrentWeather.ConditionCode, System.Globalization.CultureInfo.CurrentCulture).ToString();
             CurrentWeather.DayOfWeek = Char.ToUpper(CurrentWeather.DayOfWeek[0]) + CurrentWeather.DayOfWeek.Substring(1);
             Console.WriteLine("4");
@@ -219,7 +223,7 @@ namespace Bellabex.Modules.Weather
                 DayOfWeek = DateTime.Now.ToString("dddd", CultureInfo.CurrentCulture),
                 Humidity = atmoHumElement.Attribute("value").Value + atmoHumElement.Attribute("unit").Value,
                 Icon = ResolveIconOWM(weatherElement.Attribute("icon").Value),
-                ConditionCode = ResolveIconOWM(weatherElement.Attribute("number").Value),
+                ConditionCode = weatherElement.Attribute("number").Value,
                 Low = Math.Round(double.Parse(conditionElement.Attribute("min").Value, NumberStyles.Number, CultureInfo.CreateSpecificCulture("en-US")), 0) + "°",
                 High = Math.Round(double.Parse(conditionElement.Attribute("max").Value, NumberStyles.Number, CultureInfo.CreateSpecificCulture("en-US")), 0) + "°"
             };
@@ -227,6 +231,7 @@ namespace Bellabex.Modules.Weather
             CurrentWeather.Direction = DegToCompass(double.Parse(windElement.Descendants("direction").FirstOrDefault().Attribute("value").Value, NumberStyles.Number, CultureInfo.CreateSpecificCulture("en-US")));
             CurrentWeather.Wind = windElement.Descendants("speed").FirstOrDefault().Attribute("value").Value;
             CurrentWeather.TempC = Math.Round(double.Parse(conditionElement.Attribute("value").Value, NumberStyles.Number, CultureInfo.CreateSpecificCulture("en-US")), 0) + "°";
+            _conditionResources = Properties.WeatherResourcesOWM.ResourceManager;
             CurrentWeather.Condition = Properties.WeatherResourcesOWM.ResourceManager.GetObject("Code_" + weatherElement.Attribute("number").Value, System.Globalization.CultureInfo.CurrentCulture).ToString();
 
             XDocument forecastDoc = XDocument.Load(string.Format("http://api.openweathermap.org/data/2.5/forecast/daily?q={0}&units=metric&appid=YOUR_OPENWEATHERMAP_APPID&mode=xml&lang=zh_cn", location));

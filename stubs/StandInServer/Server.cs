@@ -1,7 +1,9 @@
 // Stand-in for the outside services of the kiosk modules, for runs and tests on this machine only.
 // It is not the real admin, ads, games or survey server: it answers their APIs on 127.0.0.1 from
 // the files of its data folder and from the request, and serves the media files those answers
-// point at. In the data files, {server} stands for this server's own address.
+// point at and the horoscope and snow feeds. In the data files, {server} stands for this server's
+// own address. Its translation answer is a stand-in too: it does not translate, it gives the text
+// back marked with the language asked for, "[en] text".
 using System;
 using System.IO;
 using System.Linq;
@@ -92,6 +94,10 @@ namespace StandInServer
                 Game(response, segments[3]);
             else if (request.HttpMethod == "GET" && path == "expressyon")
                 WriteJson(response, 200, Survey(request.Headers["DymKey"]));
+            else if (request.HttpMethod == "GET" && segments[0] == "feeds")
+                WriteFeed(response, Path.Combine(_dataFolder, "feeds", Path.GetFileName(segments.Last())));
+            else if (request.HttpMethod == "GET" && path == "translate")
+                WriteText(response, 200, "text/plain; charset=utf-8", "[" + request.QueryString["to"] + "] " + request.QueryString["text"]);
             else if (request.HttpMethod == "GET" && segments[0] == "media")
                 WriteFile(response, Path.Combine(_dataFolder, "media", Path.GetFileName(segments.Last())));
             else
@@ -181,6 +187,14 @@ namespace StandInServer
         private static void WriteText(HttpListenerResponse response, int status, string contentType, string text)
         {
             Write(response, status, contentType, Encoding.UTF8.GetBytes(text));
+        }
+
+        private void WriteFeed(HttpListenerResponse response, string file)
+        {
+            if (File.Exists(file))
+                WriteText(response, 200, "application/xml; charset=utf-8", File.ReadAllText(file).Replace("{server}", BaseUrl));
+            else
+                WriteText(response, 404, "text/plain", "not found");
         }
 
         private static void WriteFile(HttpListenerResponse response, string file)

@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel.Composition;
+using System.Configuration;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Xml.Linq;
@@ -40,7 +41,8 @@ namespace Bellabex.Modules.Horoscope.ViewModel
             }
         }
 
-        private readonly string urlRessFeed = "http://www.astrocenter.fr/fr/feeds/rss-horoscope-jour.aspx?";
+        // The host's appSettings key HoroscopeFeedUrl, else the feed's address.
+        private readonly string urlRessFeed = ConfigurationManager.AppSettings["HoroscopeFeedUrl"] ?? "http://www.astrocenter.fr/fr/feeds/rss-horoscope-jour.aspx?";
 
         [ImportingConstructor]
         public HoroscopeViewModel()
@@ -68,7 +70,7 @@ namespace Bellabex.Modules.Horoscope.ViewModel
                 // Reads today's cached file for that language, so the file must exist:
                 // XElement.Load throws on a missing file. Only descriptions change, matched by
                 // position.
-                GetDescription(XElement.Load(Path.GetTempPath() + TEMP_FOLDER + "\\" + DateTime.Now.ToString("yyyyMMdd") + "-" + lan.ToString().ToLower()));
+                GetDescription(XElement.Load(Path.GetTempPath() + TEMP_FOLDER + "\\" + DateTime.Now.ToString("yyyyMMdd") + "-" + e.NewLocale.Name.Substring(0, 2).ToLower()));
             }
         }
 
@@ -182,11 +184,12 @@ namespace Bellabex.Modules.Horoscope.ViewModel
         }
 
         /// <summary>
-        /// Takes the date from the first pubDate only. Signs are appended in feed order, so an
-        /// item's position gives its sign.
+        /// Takes the date from the first pubDate only. The previous signs are replaced by the
+        /// feed's, in feed order, so an item's position gives its sign.
         /// </summary>
         private void GetHoroscope(XElement reader)
         {
+            _dailyHoroscope.ZodiacSigns.Clear();
             // we found the first "pubDate" tag
             foreach (var item in reader.Descendants(DATE_TAG))
             {
