@@ -7,6 +7,10 @@ namespace Bellabex.Modules.LockedMenu.Model
         /// </summary>
         Restricted,
         NoSecurity,
-        Security
+        Security,
+        /// <summary>
+        /// No lock screen: ScreenMenuViewModel creates no menu.
+        /// </summary>
+        None
     }
 }
