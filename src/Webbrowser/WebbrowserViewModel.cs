@@ -8,7 +8,7 @@ using System.Xml.Linq;
 using Dymbrary;
 using Dymbrary.ViewModels;
 using Prism.Commands;
-using RestSharp.Extensions.MonoHttp;
+using System.Web;
 
 namespace Bellabex.Modules.Webbrowser
 {

@@ -1,0 +1,15 @@
+// Stand-in for CefSharp's BrowserSettings and CefState: the settings a browser is given.
+namespace CefSharp
+{
+    public enum CefState
+    {
+        Default,
+        Enabled,
+        Disabled
+    }
+
+    public class BrowserSettings
+    {
+        public CefState JavascriptOpenWindows { get; set; }
+    }
+}
