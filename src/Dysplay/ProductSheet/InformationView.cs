@@ -6,7 +6,6 @@ using System.Windows;
 using System.Windows.Controls.Primitives;
 using System.Windows.Input;
 using System.Windows.Shapes;
-using Bellabex.Common;
 using System.Windows.Threading;
 using System.Xml.Serialization;
 using Dymbrary.Utils;

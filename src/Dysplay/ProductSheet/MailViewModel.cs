@@ -8,7 +8,6 @@ using System.Windows;
 using System.Windows.Input;
 using Dymbrary.Localization;
 using Bellabex.Modules.Dysplay.Events;
-using Bellabex.Modules.Dysplay.Languages;
 using Dymbrary;
 using Dymbrary.Models;
 using Dymbrary.Utils;
@@ -225,7 +224,7 @@ namespace Bellabex.Modules.Dysplay.ProductSheet
                 }
                 else
                 {
-                    Name = Languages.Dysplay.Modules_Contact;
+                    Name = Dysplay.Modules_Contact;
                 }
             }
         }

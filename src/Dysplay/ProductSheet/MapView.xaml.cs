@@ -8,7 +8,6 @@ using MapControl;
 using System.Runtime.Caching;
 
 using Caching;
-using Microsoft.Surface.Presentation;
 
 namespace Bellabex.Modules.Dysplay.ProductSheet
 {

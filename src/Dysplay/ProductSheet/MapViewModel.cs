@@ -4,7 +4,6 @@ using System.Linq;
 using System.Windows.Input;
 using System.Windows.Media;
 using Bellabex.Modules.Dysplay.Events;
-using Bellabex.Modules.Dysplay.Languages;
 using Dymbrary.Localization;
 using Dymbrary.Models;
 using Dymbrary.ViewModels;
@@ -229,7 +228,7 @@ using Prism.Events;
                 }
                 else
                 {
-                    Name = Languages.Dysplay.Modules_Map;
+                    Name = Dysplay.Modules_Map;
                 }
             }
         }

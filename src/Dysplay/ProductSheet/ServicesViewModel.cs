@@ -7,7 +7,6 @@ using System.IO;
 using System.Windows;
 using System.Windows.Documents;
 using System.Windows.Markup;
-using Bellabex.Modules.Dysplay.Languages;
 using Dymbrary;
 using Dymbrary.Converters.Async;
 using Dymbrary.Converters.Html;
@@ -149,7 +148,7 @@ namespace Bellabex.Modules.Dysplay.ProductSheet
                 }
                 else
                 {
-                    Name = Languages.Dysplay.Modules_Features;
+                    Name = Dysplay.Modules_Features;
                 }
             }
         }
