@@ -55,11 +55,12 @@ namespace Bellabex.Modules.Dysplay
 
 
         /// <summary>
-        /// Builds a popup that mirrors this control's media element.
+        /// Builds a popup that mirrors this control's media element and shows it in a full-screen window.
         /// </summary>
         public void SwitchFullScreen()
         {
             DymediaElementPopup popup = new DymediaElementPopup(this, media);
+            new Window { Content = popup, WindowStyle = WindowStyle.None, WindowState = WindowState.Maximized, Topmost = true }.Show();
         }
 
         /// <summary>

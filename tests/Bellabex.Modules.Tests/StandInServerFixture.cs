@@ -5,20 +5,28 @@ using Xunit;
 namespace Bellabex.Modules.Tests
 {
     /// <summary>
-    /// Starts the stand-in server on the port that App.config points the modules at.
+    /// Starts the stand-in server and its SMTP receiver on the ports that App.config points the modules at.
     /// </summary>
     public class StandInServerFixture : IDisposable
     {
         public const string BaseUrl = "http://127.0.0.1:18457";
+        public static readonly string MailFolder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data", "mail");
         private readonly StandInServer.Server _server;
+        private readonly StandInServer.SmtpReceiver _smtp;
 
         public StandInServerFixture()
         {
             _server = new StandInServer.Server(18457, Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data"));
             _server.Start();
+            _smtp = new StandInServer.SmtpReceiver(18458, MailFolder);
+            _smtp.Start();
         }
 
-        public void Dispose() => _server.Dispose();
+        public void Dispose()
+        {
+            _server.Dispose();
+            _smtp.Dispose();
+        }
     }
 
     [CollectionDefinition("StandInServer")]

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
+using System.Configuration;
 using System.Linq;
 using System.Net;
 using System.Net.Mail;
@@ -242,8 +243,9 @@ namespace Bellabex.Modules.Dysplay.ProductSheet
 
                 var smtpClient = new SmtpClient
                 {
-                    Host = "mail.infomaniak.fr",
-                    Port = 587,
+                    // The host's appSettings keys SmtpHost and SmtpPort, else the mail provider's.
+                    Host = ConfigurationManager.AppSettings["SmtpHost"] ?? "mail.infomaniak.fr",
+                    Port = int.Parse(ConfigurationManager.AppSettings["SmtpPort"] ?? "587"),
                     UseDefaultCredentials = false,
                     Credentials = new NetworkCredential("system@mailer.example", "SMTP_PASSWORD")
                 };
