@@ -1,8 +1,11 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System;
+using Bellabex.Modules.Dysplay;
 using Bellabex.Modules.Dysplay.Events;
 using Bellabex.Modules.Dysplay.ProductSheet;
+using Dymbrary.Localization;
 using Dymbrary.Models;
 using Prism.Events;
 using Xunit;
@@ -37,7 +40,9 @@ namespace Bellabex.Modules.Tests
             Assert.True(published.MailSent);
             var sent = File.ReadAllText(Directory.GetFiles(StandInServerFixture.MailFolder).OrderBy(f => f).Skip(before).Single());
             Assert.Contains("X-Envelope-To: accueil@hotel.example, direction@hotel.example, visiteur@example.fr", sent);
-            Assert.Contains("Contact : visiteur@example.fr", sent);
+            // The visitor's copy is blind: only the envelope names it.
+            Assert.Contains("\nTo: accueil@hotel.example, direction@hotel.example\r\n", sent);
+            Assert.Contains("Subject: Demande", sent);
         }
 
         [Fact]
@@ -53,6 +58,76 @@ namespace Bellabex.Modules.Tests
 
             Assert.Equal("Mail invalide", mail.ResultText);
             Assert.False(published);
+        }
+    
+        private static void InLanguage(string cultureName, Action check)
+        {
+            var original = ResourceManagerService.CurrentLocale.Name;
+            try
+            {
+                ResourceManagerService.ChangeLocale(cultureName);
+                check();
+            }
+            finally
+            {
+                ResourceManagerService.ChangeLocale(original);
+            }
+        }
+
+        private static MediaModel Media(string path) => new MediaModel { MediaPath = path, Subtitles = new Dictionary<ELanguage, string> { { ELanguage.Fr, "Vue " + path }, { ELanguage.En, "View " + path } } };
+
+        [Fact]
+        public void GalleryViewModel_FollowsTheLanguage_AndZoomPublishesTheSelectedMedia()
+        {
+            var events = new EventAggregator();
+            DisplayImageEventArgs published = null;
+            events.GetEvent<DisplayImageEvent>().Subscribe(e => published = e);
+            var gallery = new GalleryViewModel(new List<MediaModel> { Media("a.jpg"), Media("b.jpg") }, "gallery.png", Texts, 2);
+            gallery.SetEventAggregator(events);
+
+            InLanguage("en-US", () =>
+            {
+                Assert.Equal("Contact us", gallery.Name);
+                Assert.Equal("View b.jpg", gallery.Photos[1].Subtitle);
+            });
+            gallery.SelectedItemIndex = 1;
+            gallery.ZoomCommand.Execute(null);
+
+            Assert.Equal("b.jpg", published.Media.MediaPath);
+            Assert.True(gallery.IsArrowBottomThumbnailEnabled);
+        }
+
+        [Fact]
+        public void WebBrowserGalleryViewModel_PublishesTheLinkToOpen()
+        {
+            var events = new EventAggregator();
+            OpenWebBrowserEventArgs published = null;
+            events.GetEvent<OpenWebBrowserEvent>().Subscribe(e => published = e);
+            var link = new WebLink { Url = "https://hotel.example/" };
+            var web = new WebBrowserGalleryViewModel(new List<WebLink> { link }, "web.png", Texts, 4);
+            web.SetEventAggregator(events);
+
+            web.OpenWebBrowser.Execute(link);
+
+            Assert.Same(link, published.Media);
+            InLanguage("en-GB", () => Assert.Equal("Contact us", web.Name));
+        }
+
+        [Fact]
+        public void InformationAndServicesViewModels_FollowTheLanguage()
+        {
+            var html = new Dictionary<ELanguage, string> { { ELanguage.Fr, "<p>Bienvenue</p>" }, { ELanguage.En, "<p>Welcome</p>" } };
+            var information = new InformationViewModel(html, new Dictionary<ELanguage, string> { { ELanguage.Fr, "Suite" }, { ELanguage.En, "Suite room" } }, "suite.jpg", "info.png", Texts, 5);
+            var services = new ServicesViewModel(html, new Dictionary<ELanguage, string> { { ELanguage.Fr, "Services" }, { ELanguage.En, "Facilities" } }, "services.png", Texts, 6);
+
+            InLanguage("en-US", () =>
+            {
+                Assert.Equal("<p>Welcome</p>", information.HtmlFile);
+                Assert.Equal("Suite room", information.ProductName);
+                Assert.Equal("Facilities", services.Title);
+                Assert.Equal("<p>Welcome</p>", services.HtmlFile);
+            });
+            InLanguage("fr-FR", () => Assert.Equal("Suite", information.ProductName));
         }
     }
 }

@@ -1,0 +1,33 @@
+using System;
+using System.Globalization;
+using System.Threading;
+using System.Threading.Tasks;
+using System.Windows;
+using System.Windows.Data;
+
+namespace Dymbrary.Converters.Async
+{
+    /// <summary>
+    /// Multi-binding converter for properties built on demand: bound to the view model (first value)
+    /// and to its property (second value, named by the parameter). While the property is unset it
+    /// asks the view model, on a worker thread, to build it; the view model then raises the
+    /// property's change, and the binding shows the value.
+    /// </summary>
+    public class InstantiatePropertyConverter : IMultiValueConverter
+    {
+        public object Convert(object[] values, Type targetType, object parameter, CultureInfo culture)
+        {
+            var target = values[0] as IInstantiateProperty;
+            if (values[1] != DependencyProperty.UnsetValue || target == null)
+                return values[1];
+            var context = SynchronizationContext.Current;
+            Task.Run(() => target.InstantiateProperty((string)parameter, culture, context));
+            return DependencyProperty.UnsetValue;
+        }
+
+        public object[] ConvertBack(object value, Type[] targetTypes, object parameter, CultureInfo culture)
+        {
+            throw new NotSupportedException();
+        }
+    }
+}
