@@ -1,5 +1,4 @@
 using System.Collections.ObjectModel;
-using Dymbrary.Models;
 using Dymbrary.ViewModels;
 using MapControl;
 

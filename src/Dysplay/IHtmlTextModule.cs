@@ -1,5 +1,4 @@
 using Dymbrary.Models;
-using Dymbrary.ViewModels;
 
 namespace Bellabex.Modules.Dysplay
 {

@@ -1,4 +1,3 @@
-using Dymbrary;
 using Dymbrary.Localization;
 using Dymbrary.ViewModels;
 using System;

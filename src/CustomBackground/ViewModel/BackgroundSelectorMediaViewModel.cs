@@ -1,4 +1,3 @@
-using Dymbrary.Models;
 using Dymbrary.ViewModels;
 
 namespace Bellabex.Modules.CustomBackground.ViewModel

@@ -1,5 +1,4 @@
 using System;
-using Dymbrary.Models;
 using Prism.Events;
 
 namespace Bellabex.Modules.Dysplay.Events

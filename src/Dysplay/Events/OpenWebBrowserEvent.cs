@@ -1,4 +1,3 @@
-using Dymbrary.Models;
 using Prism.Events;
 
 namespace Bellabex.Modules.Dysplay.Events

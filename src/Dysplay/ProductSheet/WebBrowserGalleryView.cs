@@ -1,6 +1,5 @@
 using Bellabex.CefSharp.WinForms;
 using Dymbrary.Localization;
-using Dymbrary.View;
 using System.Windows;
 using System.Windows.Controls;
 
