@@ -6,8 +6,8 @@ namespace Dymbrary.AttachedProperties
 {
     /// <summary>
     /// EncryptedPassword: a PasswordBox's password as a SecureString, for bindings (PasswordBox.SecurePassword
-    /// cannot be bound). Once a PasswordBox has a value or a binding for it, each PasswordChanged writes the
-    /// new SecurePassword into it, and a binding (two-way by default) carries it to its source.
+    /// cannot be bound). The owner of the box sets it on each PasswordChanged, and a binding (two-way by
+    /// default) carries it to its source.
     /// </summary>
     public static class PasswordBoxAttachedProperties
     {
@@ -15,12 +15,6 @@ namespace Dymbrary.AttachedProperties
             DependencyProperty.RegisterAttached("EncryptedPassword", typeof(SecureString),
                 typeof(PasswordBoxAttachedProperties),
                 new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault));
-
-        static PasswordBoxAttachedProperties()
-        {
-            EventManager.RegisterClassHandler(typeof(PasswordBox), PasswordBox.PasswordChangedEvent,
-                new RoutedEventHandler(OnPasswordChanged));
-        }
 
         public static SecureString GetEncryptedPassword(PasswordBox passwordBox)
         {
@@ -30,13 +24,6 @@ namespace Dymbrary.AttachedProperties
         public static void SetEncryptedPassword(PasswordBox passwordBox, SecureString value)
         {
             passwordBox.SetValue(EncryptedPasswordProperty, value);
-        }
-
-        private static void OnPasswordChanged(object sender, RoutedEventArgs e)
-        {
-            var passwordBox = sender as PasswordBox;
-            if (passwordBox != null && passwordBox.ReadLocalValue(EncryptedPasswordProperty) != DependencyProperty.UnsetValue)
-                SetEncryptedPassword(passwordBox, passwordBox.SecurePassword);
         }
     }
 }
