@@ -42,7 +42,19 @@ namespace Bellabex.Modules.Weather
 
             // Registers WeatherResources under the same name WeatherTile uses.
             ResourceManagerService.RegisterManager("WeatherResources", WeatherResources.ResourceManager, true);
-            Loaded += OnLoaded;
+
+        }
+
+        /// <summary>
+        /// A touch or a click on RefreshBtn refetches the last location in the last mode. A touch
+        /// also raises a mouse event, which carries its StylusDevice and is not counted twice.
+        /// </summary>
+        public override void OnApplyTemplate()
+        {
+            base.OnApplyTemplate();
+            var refreshBtn = (UIElement)Template.FindName("RefreshBtn", this);
+            refreshBtn.TouchUp += (s, e) => ViewModel.UpdateModule();
+            refreshBtn.MouseLeftButtonUp += (s, e) => { if (e.StylusDevice == null) ViewModel.UpdateModule(); };
         }
         private void OnLoaded(object sender, RoutedEventArgs e)
         {

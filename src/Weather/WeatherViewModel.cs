@@ -9,6 +9,7 @@ using System.Collections.ObjectModel;
 using System.Windows.Media;
 using Dymbrary.Localization;
 using System.Globalization;
+using System.Configuration;
 
 namespace Bellabex.Modules.Weather
 {
@@ -52,6 +53,12 @@ namespace Bellabex.Modules.Weather
         }
 
         public EWeatherMode Mode { get; set; }
+
+        /// <summary>
+        /// The host's appSettings key WeatherServiceUrl, else the OpenWeatherMap address.
+        /// </summary>
+        private static readonly string WeatherServiceUrl = ConfigurationManager.AppSettings["WeatherServiceUrl"]
+            ?? "http://api.openweathermap.org/data/2.5";
 
         // The table the current condition was read from: WeatherResources or WeatherResourcesOWM.
         private System.Resources.ResourceManager _conditionResources;
@@ -205,7 +212,7 @@ namespace Bellabex.Modules.Weather
         {
             LastLocation = location;
             ForecastWeathers = new ObservableCollection<WeatherModel>();
-            string strLocation = string.Format("http://api.openweathermap.org/data/2.5/weather?q={0}&units=metric&appid=YOUR_OPENWEATHERMAP_APPID&mode=xml", location);
+            string strLocation = string.Format(WeatherServiceUrl + "/weather?q={0}&units=metric&appid=YOUR_OPENWEATHERMAP_APPID&mode=xml", location);
             XDocument xmDoc = XDocument.Load(strLocation);
 
             // Descendants().FirstOrDefault() is the root element, so these searches cover the
@@ -234,7 +241,7 @@ namespace Bellabex.Modules.Weather
             _conditionResources = Properties.WeatherResourcesOWM.ResourceManager;
             CurrentWeather.Condition = Properties.WeatherResourcesOWM.ResourceManager.GetObject("Code_" + weatherElement.Attribute("number").Value, System.Globalization.CultureInfo.CurrentCulture).ToString();
 
-            XDocument forecastDoc = XDocument.Load(string.Format("http://api.openweathermap.org/data/2.5/forecast/daily?q={0}&units=metric&appid=YOUR_OPENWEATHERMAP_APPID&mode=xml&lang=zh_cn", location));
+            XDocument forecastDoc = XDocument.Load(string.Format(WeatherServiceUrl + "/forecast/daily?q={0}&units=metric&appid=YOUR_OPENWEATHERMAP_APPID&mode=xml&lang=zh_cn", location));
             // Lazy query. Count() and the loop below each enumerate it over the already loaded
             // document.
             var forecasts = forecastDoc.Descendants().FirstOrDefault().Descendants("forecast").Descendants("time");

@@ -1,8 +1,8 @@
 // Stand-in for the outside services of the kiosk modules, for runs and tests on this machine only.
 // It is not the real admin, ads, games or survey server: it answers their APIs on 127.0.0.1 from
 // the files of its data folder and from the request, and serves the media files those answers
-// point at and the horoscope and snow feeds. In the data files, {server} stands for this server's
-// own address. Its translation answer is a stand-in too: it does not translate, it gives the text
+// point at, the horoscope and snow feeds and the weather service's answers. In the data files,
+// {server} stands for this server's own address. Its translation answer is a stand-in too: it does not translate, it gives the text
 // back marked with the language asked for, "[en] text".
 using System;
 using System.IO;
@@ -96,6 +96,8 @@ namespace StandInServer
                 WriteJson(response, 200, Survey(request.Headers["DymKey"]));
             else if (request.HttpMethod == "GET" && segments[0] == "feeds")
                 WriteFeed(response, Path.Combine(_dataFolder, "feeds", Path.GetFileName(segments.Last())));
+            else if (request.HttpMethod == "GET" && (path == "weather" || path == "forecast/daily"))
+                WriteFeed(response, WeatherFile(request.QueryString["q"], path == "weather" ? "" : "-daily"));
             else if (request.HttpMethod == "GET" && path == "translate")
                 WriteText(response, 200, "text/plain; charset=utf-8", "[" + request.QueryString["to"] + "] " + request.QueryString["text"]);
             else if (request.HttpMethod == "GET" && segments[0] == "media")
@@ -162,6 +164,15 @@ namespace StandInServer
             if (survey == null)
                 return new JObject { ["Success"] = false, ["ErrorNumber"] = 403 };
             return new JObject { ["Success"] = true, ["ErrorNumber"] = 0, ["Url"] = survey["Url"], ["HasSurvey"] = survey["HasSurvey"] };
+        }
+
+        /// <summary>
+        /// The weather service: data/weather holds CITY.xml (current conditions) and CITY-daily.xml
+        /// (daily forecast) for each city it knows.
+        /// </summary>
+        private string WeatherFile(string city, string suffix)
+        {
+            return Path.Combine(_dataFolder, "weather", Path.GetFileName((city ?? "").ToLowerInvariant() + suffix + ".xml"));
         }
 
         private (long Timestamp, JObject Content)[] Newer(string folder, long timestamp)
