@@ -42,7 +42,7 @@ namespace Bellabex.Example
             var browserView = container.GetExportedValue<WebbrowserView>();
             browserView.ViewModel = browserViewModel;
 
-            var tabs = new TabControl();
+            var tabs = new TabControl { Background = System.Windows.Media.Brushes.Black };
             tabs.Items.Add(new TabItem { Header = "Météo", Content = container.GetExportedValue<WeatherView>() });
             tabs.Items.Add(new TabItem { Header = "Neige", Content = container.GetExportedValue<SnowWeatherView>() });
             tabs.Items.Add(new TabItem { Header = "Horoscope", Content = container.GetExportedValue<HoroscopeView>() });
