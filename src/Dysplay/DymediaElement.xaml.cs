@@ -36,6 +36,9 @@ namespace Bellabex.Modules.Dysplay
             ViewModel = new DymediaElementViewModel();
             // Media event handlers are attached once the control is loaded.
             Loaded += DymediaElement_Loaded;
+            // A click or a touch on the video shows it full screen.
+            imgFullscreenTouch.MouseLeftButtonUp += (s, e) => { if (e.StylusDevice == null) SwitchFullScreen(); };
+            imgFullscreenTouch.TouchUp += (s, e) => SwitchFullScreen();
         }
 
         void DymediaElement_Loaded(object sender, RoutedEventArgs e)

@@ -63,6 +63,12 @@ namespace Bellabex.Modules.Dysplay
             Fill = new VisualBrush(me);
             SynchronizeProperties();
             Loaded += DymediaElementPopup_Loaded;
+            // A click or a touch on the exit picture closes the full-screen window that holds the popup.
+            foreach (var exit in new[] { imgExit, imgExitTouch })
+            {
+                exit.MouseLeftButtonUp += (s, e) => { if (e.StylusDevice == null) Window.GetWindow(this).Close(); };
+                exit.TouchUp += (s, e) => Window.GetWindow(this).Close();
+            }
         }
 
         /// <summary>

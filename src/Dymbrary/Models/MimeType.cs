@@ -17,6 +17,11 @@ namespace Dymbrary.Models
             Name = name;
         }
 
+        /// <summary>
+        /// True for the video types ("video/mp4"): the gallery plays them instead of showing a picture.
+        /// </summary>
+        public bool IsVideo => Name.StartsWith("video/");
+
         public static implicit operator MimeType(EMimeType type)
         {
             return new MimeType(type.ToString().Replace('_', '/').ToLowerInvariant());

@@ -33,6 +33,9 @@ namespace Bellabex.Modules.Dysplay.UiElements
 
         private void OnTouchUp(object sender, System.Windows.Input.TouchEventArgs touchEventArgs)
         {
+            // The map takes manipulations, so a touch is not promoted to the template's mouse click:
+            // it selects the marker here.
+            ViewModel.SelectionCommand.Execute(null);
             if (_upStoryboard != null)
             {
                 // The template is passed as name scope so that storyboard targets named inside the

@@ -52,8 +52,8 @@ namespace Bellabex.Modules.PdfReader.ViewModel
 
     public void PopulateReader (string pathFile)
     {
-      // Pages are added in the order GetFiles returns them, with no numeric sort.
-      var files = Directory.GetFiles (pathFile);
+      // Pages are added in the order of their numbers, as AddToReader takes them.
+      var files = Directory.GetFiles (pathFile).OrderBy(f => Convert.ToInt32(Path.GetFileNameWithoutExtension(f))).ToArray();
       PopulateReader (files, 0);
     }
 

@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
+using System.Runtime.CompilerServices;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows;
@@ -11,15 +13,27 @@ namespace Dymbrary.Converters.Async
     /// Multi-binding converter for properties built on demand: bound to the view model (first value)
     /// and to its property (second value, named by the parameter). While the property is unset it
     /// asks the view model, on a worker thread, to build it; the view model then raises the
-    /// property's change, and the binding shows the value.
+    /// property's change, and the binding shows the value. A property still unset when that change
+    /// comes (a missing image) was asked for once: it shows nothing, and it is not asked for again.
     /// </summary>
     public class InstantiatePropertyConverter : IMultiValueConverter
     {
+        private readonly ConditionalWeakTable<object, HashSet<string>> _asked = new ConditionalWeakTable<object, HashSet<string>>();
+
         public object Convert(object[] values, Type targetType, object parameter, CultureInfo culture)
         {
             var target = values[0] as IInstantiateProperty;
-            if (values[1] != DependencyProperty.UnsetValue || target == null)
+            if (target == null)
                 return values[1];
+            var asked = _asked.GetOrCreateValue(target);
+            if (values[1] != DependencyProperty.UnsetValue)
+            {
+                asked.Remove((string)parameter);
+                return values[1];
+            }
+            if (asked.Remove((string)parameter))
+                return null;
+            asked.Add((string)parameter);
             var context = SynchronizationContext.Current;
             Task.Run(() => target.InstantiateProperty((string)parameter, culture, context));
             return DependencyProperty.UnsetValue;
