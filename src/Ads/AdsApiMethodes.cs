@@ -2,6 +2,7 @@ using RestSharp;
 using System;
 using System.Configuration;
 using Bellabex.Modules.Ads.Model;
+using Dymbrary.Database;
 using Bellabex.Modules.GenericAdmin;
 using Bellabex.Modules.GenericAdmin.UpdateModel;
 

@@ -1,4 +1,5 @@
 using System.Collections.ObjectModel;
+using Dymbrary.Models;
 using Dymbrary.ViewModels;
 using MapControl;
 

@@ -1,4 +1,5 @@
 using Dymbrary.Models;
+using Dymbrary.ViewModels;
 
 namespace Bellabex.Modules.Dysplay
 {

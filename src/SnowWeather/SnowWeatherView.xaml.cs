@@ -6,6 +6,7 @@ using System.Timers;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Threading;
+using Dymbrary;
 using RestSharp;
 
 namespace Bellabex.Modules.SnowWeather

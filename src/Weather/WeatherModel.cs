@@ -1,3 +1,4 @@
+using Dymbrary;
 using Dymbrary.Localization;
 using Dymbrary.ViewModels;
 using System;

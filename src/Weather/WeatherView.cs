@@ -3,6 +3,7 @@ using System.Windows;
 using System.Windows.Controls.Primitives;
 using Dymbrary.Localization;
 using Bellabex.Properties;
+using Prism.Commands;
 using System.Windows.Controls;
 
 namespace Bellabex.Modules.Weather

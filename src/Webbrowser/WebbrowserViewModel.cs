@@ -5,7 +5,9 @@ using System.Linq;
 using System.Reflection;
 using System.Collections.ObjectModel;
 using System.Xml.Linq;
+using Dymbrary;
 using Dymbrary.ViewModels;
+using Prism.Commands;
 using System.Web;
 
 namespace Bellabex.Modules.Webbrowser

@@ -3,8 +3,6 @@ namespace CefSharp
 {
     public enum CefState
     {
-        Default,
-        Enabled,
         Disabled
     }
 

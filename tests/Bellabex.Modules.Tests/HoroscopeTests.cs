@@ -51,15 +51,22 @@ namespace Bellabex.Modules.Tests
         public void GetHoroscope_ReadsTodaysCachedFile()
         {
             Directory.CreateDirectory(CacheFolder);
+            var cacheFile = Path.Combine(CacheFolder, Today + "-fr");
             var items = Enumerable.Range(1, 12).Select(i => new XElement("item", new XElement("title", "Signe " + i), new XElement("description", "En cache " + i)));
-            new XElement("rss", new XElement("channel", new XElement("pubDate", "Sun, 13 Dec 2026 06:00:00 GMT"), items)).Save(Path.Combine(CacheFolder, Today + "-fr"));
+            new XElement("rss", new XElement("channel", new XElement("pubDate", "Sun, 13 Dec 2026 06:00:00 GMT"), items)).Save(cacheFile);
+            try
+            {
+                var horoscope = new HoroscopeViewModel().GetHoroscope();
 
-            var horoscope = new HoroscopeViewModel().GetHoroscope();
-
-            Assert.Equal(EHoroscopeStatus.Cached, horoscope.HoroscopeStatus);
-            Assert.Equal(12, horoscope.ZodiacSigns.Count);
-            Assert.Equal("En cache 12", horoscope.ZodiacSigns[11].Description);
-            Assert.Equal(EZodiacSign.Pisces, horoscope.ZodiacSigns[11].Sign);
+                Assert.Equal(EHoroscopeStatus.Cached, horoscope.HoroscopeStatus);
+                Assert.Equal(12, horoscope.ZodiacSigns.Count);
+                Assert.Equal("En cache 12", horoscope.ZodiacSigns[11].Description);
+                Assert.Equal(EZodiacSign.Pisces, horoscope.ZodiacSigns[11].Sign);
+            }
+            finally
+            {
+                File.Delete(cacheFile);
+            }
         }
     }
 }

@@ -33,14 +33,16 @@ namespace Bellabex.Modules.Tests
         }
 
         [Fact]
-        public void RefreshWeather_LeavesIsLoadedFalse_ForAFeedWithoutEntries()
+        public void RefreshWeather_TurnsIsLoadedFalse_ForAFeedWithoutEntries()
         {
             var feed = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data", "feeds", "snow.xml");
             var original = File.ReadAllText(feed);
+            var viewModel = new SnowWeatherViewModel();
+            viewModel.RefreshWeather();
+            Assert.True(viewModel.IsLoaded);
             try
             {
                 File.WriteAllText(feed, "<feed xmlns=\"http://www.w3.org/2005/Atom\"><id>x</id><title>Objects</title><updated>2026-12-13T07:00:00Z</updated></feed>");
-                var viewModel = new SnowWeatherViewModel();
 
                 viewModel.RefreshWeather();
 

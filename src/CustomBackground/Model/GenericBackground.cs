@@ -1,3 +1,4 @@
+using Dymbrary.Models;
 using Dymbrary.ViewModels;
 
 namespace Bellabex.Modules.CustomBackground.Model

@@ -8,9 +8,5 @@ namespace Dymbrary.Database
         public bool Success { get; set; }
 
         public int ErrorNumber { get; set; }
-
-        public BaseResponse()
-        {
-        }
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using Dymbrary.Models;
 using Prism.Events;
 
 namespace Bellabex.Modules.Dysplay.Events

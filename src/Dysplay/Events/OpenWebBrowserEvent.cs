@@ -1,3 +1,4 @@
+using Dymbrary.Models;
 using Prism.Events;
 
 namespace Bellabex.Modules.Dysplay.Events

@@ -9,9 +9,11 @@ using System.Windows;
 using System.Windows.Input;
 using Dymbrary.Localization;
 using Bellabex.Modules.Dysplay.Events;
+using Dymbrary;
 using Dymbrary.Models;
 using Dymbrary.Utils;
 using Dymbrary.ViewModels;
+using MapControl;
 using Prism.Commands;
 using Prism.Events;
 

@@ -7,6 +7,7 @@ using System.IO;
 using System.Windows;
 using System.Windows.Documents;
 using System.Windows.Markup;
+using Dymbrary;
 using Dymbrary.Converters.Async;
 using Dymbrary.Converters.Html;
 using Dymbrary.Converters.Streams;

@@ -1,5 +1,6 @@
 using Bellabex.CefSharp.WinForms;
 using Dymbrary.Localization;
+using Dymbrary.View;
 using System.Windows;
 using System.Windows.Controls;
 

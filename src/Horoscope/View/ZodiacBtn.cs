@@ -1,6 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
+using Dymbrary.Utils;
 using Bellabex.Modules.Horoscope.Model;
 
 namespace Bellabex.Modules.Horoscope.View

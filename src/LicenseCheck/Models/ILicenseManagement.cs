@@ -1,7 +1,7 @@
 namespace Bellabex.LicenseCheck.Models
 {
     /// <summary>
-    /// The kiosk's licence: its key and status, and the calls that subscribe, drop and check it.
+    /// The kiosk's licence: its key and status, and the calls that subscribe and check it.
     /// </summary>
     public interface ILicenseManagement
     {
@@ -12,8 +12,6 @@ namespace Bellabex.LicenseCheck.Models
         bool LicenseActive { get; set; }
 
         void SubscribeLicense(string licenseKey);
-
-        void UnSubscribeLicense();
 
         void CheckLicense();
     }

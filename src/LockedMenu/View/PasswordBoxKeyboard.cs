@@ -3,6 +3,7 @@ using Dymbrary.VirtualKeyboard.Event;
 using Dymbrary.VirtualKeyboard.ViewModel;
 using Bellabex.Modules.LockedMenu.Events;
 using Bellabex.Modules.LockedMenu.ViewModel;
+using Prism.Events;
 using System;
 using System.Security;
 using System.Windows;

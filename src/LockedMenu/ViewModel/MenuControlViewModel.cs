@@ -1,4 +1,6 @@
+using Dymbrary.Localization;
 using Dymbrary.Models;
+using Dymbrary.VirtualKeyboard;
 using Dymbrary.ViewModels;
 using System;
 using System.Collections.Generic;
@@ -7,6 +9,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
+using Prism.Commands;
 
 namespace Bellabex.Modules.LockedMenu.ViewModel
 {

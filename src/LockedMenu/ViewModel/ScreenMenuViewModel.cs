@@ -6,6 +6,7 @@ using System.Text;
 using Bellabex.LicenseCheck;
 using Dymbrary.Cryption;
 using Dymbrary.Extensions;
+using Dymbrary.Utils;
 using Dymbrary.ViewModels;
 using System.Windows.Input;
 using Bellabex.Modules.LockedMenu.Events;

@@ -1,5 +1,5 @@
-// Stand-in for CefSharp.WinForms' ChromiumWebBrowser: a WinForms control that keeps the address it is given and its
-// settings; it renders nothing.
+// Stand-in for CefSharp.WinForms' ChromiumWebBrowser: a WinForms control that takes the address it is given and its
+// settings; it loads and renders nothing.
 using System.Windows.Forms;
 
 namespace CefSharp.WinForms
@@ -8,16 +8,12 @@ namespace CefSharp.WinForms
     {
         public ChromiumWebBrowser(string address)
         {
-            Address = address;
         }
-
-        public string Address { get; private set; }
 
         public BrowserSettings BrowserSettings { get; set; }
 
         public void Load(string address)
         {
-            Address = address;
         }
     }
 }

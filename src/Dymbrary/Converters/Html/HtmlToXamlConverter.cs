@@ -25,13 +25,13 @@ namespace Dymbrary.Converters.Html
         static readonly Regex Whitespace = new Regex("[ \t\r\n\f]+");
 
         /// <summary>
-        /// The XAML of a FlowDocument (asFlowDocument) or of a Section holding the HTML's content.
-        /// Null or empty HTML gives an empty one.
+        /// The XAML of a FlowDocument holding the HTML's content (the callers all ask for a document,
+        /// asFlowDocument true). Null or empty HTML gives an empty one.
         /// </summary>
         public static string ConvertHtmlToXaml(string html, bool asFlowDocument)
         {
             html = html ?? string.Empty;
-            var builder = new XamlBuilder(asFlowDocument ? "FlowDocument" : "Section");
+            var builder = new XamlBuilder("FlowDocument");
             int position = 0;
             while (position < html.Length)
             {
