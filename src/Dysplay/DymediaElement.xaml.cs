@@ -1,4 +1,5 @@
 using Bellabex.Modules.Dysplay.VideoPlayer;
+using Dymbrary.Extensions;
 using System.Windows;
 using System.Windows.Controls;
 
@@ -37,8 +38,7 @@ namespace Bellabex.Modules.Dysplay
             // Media event handlers are attached once the control is loaded.
             Loaded += DymediaElement_Loaded;
             // A click or a touch on the video shows it full screen.
-            imgFullscreenTouch.MouseLeftButtonUp += (s, e) => { if (e.StylusDevice == null) SwitchFullScreen(); };
-            imgFullscreenTouch.TouchUp += (s, e) => SwitchFullScreen();
+            imgFullscreenTouch.OnTouchOrClick(SwitchFullScreen);
         }
 
         void DymediaElement_Loaded(object sender, RoutedEventArgs e)

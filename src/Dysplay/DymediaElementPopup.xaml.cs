@@ -6,6 +6,7 @@ using System.Windows.Media;
 using System.Windows.Media.Effects;
 using System.Windows.Threading;
 using Bellabex.Modules.Dysplay.VideoPlayer;
+using Dymbrary.Extensions;
 
 namespace Bellabex.Modules.Dysplay
 {
@@ -64,11 +65,8 @@ namespace Bellabex.Modules.Dysplay
             SynchronizeProperties();
             Loaded += DymediaElementPopup_Loaded;
             // A click or a touch on the exit picture closes the full-screen window that holds the popup.
-            foreach (var exit in new[] { imgExit, imgExitTouch })
-            {
-                exit.MouseLeftButtonUp += (s, e) => { if (e.StylusDevice == null) Window.GetWindow(this).Close(); };
-                exit.TouchUp += (s, e) => Window.GetWindow(this).Close();
-            }
+            imgExit.OnTouchOrClick(() => Window.GetWindow(this).Close());
+            imgExitTouch.OnTouchOrClick(() => Window.GetWindow(this).Close());
         }
 
         /// <summary>

@@ -1,6 +1,7 @@
 using System.ComponentModel.Composition;
 using System.Windows;
 using System.Windows.Controls.Primitives;
+using Dymbrary.Extensions;
 using Dymbrary.Localization;
 using Bellabex.Properties;
 using Prism.Commands;
@@ -47,15 +48,12 @@ namespace Bellabex.Modules.Weather
         }
 
         /// <summary>
-        /// A touch or a click on RefreshBtn refetches the last location in the last mode. A touch
-        /// also raises a mouse event, which carries its StylusDevice and is not counted twice.
+        /// A touch or a click on RefreshBtn refetches the last location in the last mode.
         /// </summary>
         public override void OnApplyTemplate()
         {
             base.OnApplyTemplate();
-            var refreshBtn = (UIElement)Template.FindName("RefreshBtn", this);
-            refreshBtn.TouchUp += (s, e) => ViewModel.UpdateModule();
-            refreshBtn.MouseLeftButtonUp += (s, e) => { if (e.StylusDevice == null) ViewModel.UpdateModule(); };
+            ((UIElement)Template.FindName("RefreshBtn", this)).OnTouchOrClick(() => ViewModel.UpdateModule());
         }
         private void OnLoaded(object sender, RoutedEventArgs e)
         {

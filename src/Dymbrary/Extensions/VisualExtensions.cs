@@ -33,6 +33,16 @@ namespace Dymbrary.Extensions
         }
 
         /// <summary>
+        /// Runs the action on a touch or a click on the element. A touch also raises a mouse event, which
+        /// carries its StylusDevice and is not counted twice.
+        /// </summary>
+        public static void OnTouchOrClick(this UIElement element, Action action)
+        {
+            element.TouchUp += (s, e) => action();
+            element.MouseLeftButtonUp += (s, e) => { if (e.StylusDevice == null) action(); };
+        }
+
+        /// <summary>
         /// True when a manipulation moved no more than a finger's slop: a tap, not a drag.
         /// </summary>
         public static bool IsTap(this ManipulationDelta delta)
