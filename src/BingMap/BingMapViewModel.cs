@@ -9,7 +9,7 @@ namespace Bellabex.Modules.BingMap
     {
         #region Private Members
 
-        private readonly ObservableCollection<ThumbnailViewModel> _mProductPins;
+        private readonly ObservableCollection<ThumbnailViewModel> _mProductPins = new ObservableCollection<ThumbnailViewModel>();
         private Location _center;
 
         private double _zoomLevel;

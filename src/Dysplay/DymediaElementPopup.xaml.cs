@@ -64,23 +64,29 @@ namespace Bellabex.Modules.Dysplay
             Fill = new VisualBrush(me);
             SynchronizeProperties();
             Loaded += DymediaElementPopup_Loaded;
+            // The slider's timer runs only while the popup is loaded.
+            Unloaded += (sender, e) => looper?.Stop();
             // A click or a touch on the exit picture closes the full-screen window that holds the popup.
             imgExit.OnTouchOrClick(() => Window.GetWindow(this).Close());
             imgExitTouch.OnTouchOrClick(() => Window.GetWindow(this).Close());
         }
 
         /// <summary>
-        /// Requires open media: NaturalDuration.TimeSpan throws while the duration is still
-        /// unknown. The slider range is in milliseconds.
+        /// The slider range is in milliseconds; while the duration is still unknown, the timer sets
+        /// it once the media has opened. A reload starts the same timer again.
         /// </summary>
         private void DymediaElementPopup_Loaded(object sender, RoutedEventArgs e)
         {
-            sliderProgress.Maximum = dymediaElement.MediaElement.NaturalDuration.TimeSpan.TotalMilliseconds;
-            looper = new DispatcherTimer();
-            // Polls every 100 ms, ten slider updates a second, since MediaElement raises no event
-            // as its position moves.
-            looper.Interval = TimeSpan.FromSeconds(0.1);
-            looper.Tick += looper_Tick;
+            if (dymediaElement.MediaElement.NaturalDuration.HasTimeSpan)
+                sliderProgress.Maximum = dymediaElement.MediaElement.NaturalDuration.TimeSpan.TotalMilliseconds;
+            if (looper == null)
+            {
+                looper = new DispatcherTimer();
+                // Polls every 100 ms, ten slider updates a second, since MediaElement raises no event
+                // as its position moves.
+                looper.Interval = TimeSpan.FromSeconds(0.1);
+                looper.Tick += looper_Tick;
+            }
             looper.Start();
         }
 
@@ -94,6 +100,7 @@ namespace Bellabex.Modules.Dysplay
             // media with a real length.
             if (dymediaElement.MediaElement.NaturalDuration.HasTimeSpan && dymediaElement.MediaElement.NaturalDuration.TimeSpan.TotalMilliseconds > 0)
             {
+                sliderProgress.Maximum = dymediaElement.MediaElement.NaturalDuration.TimeSpan.TotalMilliseconds;
                 sliderProgress.Value = dymediaElement.MediaElement.Position.TotalMilliseconds;
             }
         }

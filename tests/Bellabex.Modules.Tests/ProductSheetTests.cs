@@ -43,6 +43,9 @@ namespace Bellabex.Modules.Tests
             // The visitor's copy is blind: only the envelope names it.
             Assert.Contains("\nTo: accueil@hotel.example, direction@hotel.example\r\n", sent);
             Assert.Contains("Subject: Demande", sent);
+            // Sent from the account that authenticates; replies go to the visitor.
+            Assert.Contains("\nFrom: \"Bellabex\" <system@mailer.example>\r\n", sent);
+            Assert.Contains("Reply-To: visiteur@example.fr", sent);
         }
 
         [Fact]
@@ -84,6 +87,8 @@ namespace Bellabex.Modules.Tests
             events.GetEvent<DisplayImageEvent>().Subscribe(e => published = e);
             var gallery = new GalleryViewModel(new List<MediaModel> { Media("a.jpg"), Media("b.jpg") }, "gallery.png", Texts, 2);
             gallery.SetEventAggregator(events);
+            gallery.ZoomCommand.Execute(null);
+            Assert.Null(published);
 
             InLanguage("en-US", () =>
             {
@@ -95,6 +100,23 @@ namespace Bellabex.Modules.Tests
 
             Assert.Equal("b.jpg", published.Media.MediaPath);
             Assert.True(gallery.IsArrowBottomThumbnailEnabled);
+            var changed = new List<string>();
+            gallery.PropertyChanged += (s, e) => changed.Add(e.PropertyName);
+            gallery.SelectNextPhoto();
+            Assert.Contains("NextPhoto", changed);
+        }
+
+        [Fact]
+        public void GalleryViewModels_WithoutANameInTheLanguage_TakeTheFirstName_AndANullListIsEmpty()
+        {
+            var english = new Dictionary<ELanguage, string> { { ELanguage.En, "Gallery" } };
+            InLanguage("es-ES", () =>
+            {
+                var gallery = new GalleryViewModel(null, "gallery.png", english, 2);
+                Assert.Equal("Gallery", gallery.Name);
+                Assert.Empty(gallery.Photos);
+                Assert.Equal("Gallery", new WebBrowserGalleryViewModel(new List<WebLink>(), "web.png", english, 4).Name);
+            });
         }
 
         [Fact]

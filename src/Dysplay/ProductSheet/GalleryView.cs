@@ -74,11 +74,23 @@ namespace Bellabex.Modules.Dysplay.ProductSheet
 
         /// <summary>
         /// Subscribes on Loaded and unsubscribes on Unloaded, so zoom notifications only reach a
-        /// view that is in the tree.
+        /// view that is in the tree. The thumbnail handlers that Unloaded removes are attached
+        /// again, once.
         /// </summary>
         private void GalleryView_Loaded(object sender, RoutedEventArgs e)
         {
             if (DesignerProperties.GetIsInDesignMode(this)) return;
+            if (lbMini != null)
+            {
+                lbMini.SelectionChanged -= list_SelectionChanged;
+                lbMini.MouseLeftButtonDown -= LbMini_OnMouseLeftButtonDown;
+                lbMini.ManipulationDelta -= LbMini_OnManipulationDelta;
+                lbMini.ManipulationCompleted -= LbMini_OnManipulationCompleted;
+                lbMini.SelectionChanged += list_SelectionChanged;
+                lbMini.MouseLeftButtonDown += LbMini_OnMouseLeftButtonDown;
+                lbMini.ManipulationDelta += LbMini_OnManipulationDelta;
+                lbMini.ManipulationCompleted += LbMini_OnManipulationCompleted;
+            }
             if (ViewModel == null) return;
             _eventAggregator = ViewModel.EventAggregator;
             _eventAggregator.GetEvent<DisplayImageEvent>().Subscribe(OnZoom);
@@ -363,10 +375,10 @@ namespace Bellabex.Modules.Dysplay.ProductSheet
                 return;
             double offset = 0;
             // Brings the thumbnail into view with a 50-unit margin below it. The offset is clamped
-            // to be non-negative. An item already in range causes no scroll.
-            if (bounds.Value.Bottom >= _scrollViewer.VerticalOffset + _scrollViewer.ScrollableHeight)
+            // to be non-negative. An item already in the viewport causes no scroll.
+            if (bounds.Value.Bottom >= _scrollViewer.VerticalOffset + _scrollViewer.ViewportHeight)
             {
-                offset = Math.Max(0, bounds.Value.Bottom - _scrollViewer.ScrollableHeight + 50);
+                offset = Math.Max(0, bounds.Value.Bottom - _scrollViewer.ViewportHeight + 50);
             }
             else if (bounds.Value.Top <= _scrollViewer.VerticalOffset)
             {
@@ -454,6 +466,7 @@ namespace Bellabex.Modules.Dysplay.ProductSheet
 
         void LbMini_OnManipulationCompleted(object sender, ManipulationCompletedEventArgs e)
         {
+            _captureTouch = false;
             if (e.TotalManipulation.IsTap())
             {
                 HandleMiniTap(e.ManipulationOrigin, e.ManipulationContainer);

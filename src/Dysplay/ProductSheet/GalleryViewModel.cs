@@ -22,8 +22,7 @@ namespace Bellabex.Modules.Dysplay.ProductSheet
         /////////////////////////////////////////////////////////////   FILEDS   //////////////////////////////////////////////////////////
         private ObservableCollection<MediaModel> _photos;
         /// <summary>
-        /// -1 means no selection. SendDisplayEvent indexes Photos with this value, so it must point
-        /// at an item before a zoom is sent.
+        /// -1 means no selection, and SendDisplayEvent then sends nothing.
         /// </summary>
         private int _selectedItemIndex = -1;
         public IEventAggregator EventAggregator;
@@ -262,10 +261,11 @@ namespace Bellabex.Modules.Dysplay.ProductSheet
                         _currentPhoto = value;
                     }
                 }
-                // PreviousPhoto is computed from _currentPhoto, so it is raised to refresh its
-                // binding. The notices go out on every set, even when the number is unchanged.
+                // PreviousPhoto and NextPhoto are computed from _currentPhoto, so they are raised to
+                // refresh their bindings. The notices go out on every set, even when the number is
+                // unchanged.
                 OnPropertyChanged("PreviousPhoto");
-                OnPropertyChanged("CurrentPhoto");
+                OnPropertyChanged("NextPhoto");
                 OnPropertyChanged("CurrentPhotoNumber");
             }
         }
@@ -290,11 +290,9 @@ namespace Bellabex.Modules.Dysplay.ProductSheet
 
             Names = names;
 
-            // A null list leaves Photos null and the count at 0.
-            if (medias != null) {
-                Photos = new ObservableCollection<MediaModel>(medias);
-                _photoCount = medias.Count;
-            }
+            // A null list gives an empty Photos and a count of 0.
+            Photos = new ObservableCollection<MediaModel>(medias ?? new List<MediaModel>());
+            _photoCount = Photos.Count;
 
             #endregion
 
@@ -308,7 +306,7 @@ namespace Bellabex.Modules.Dysplay.ProductSheet
             // to an ELanguage, Name stays unset and subtitles are left untouched.
             if (ELanguageExtensions.TryParse(ResourceManagerService.CurrentLocale.Name, out parsedLanguage))
             {
-                Name = Names.ContainsKey(parsedLanguage)? Names[parsedLanguage] : Names[0] ;
+                Name = Names.ContainsKey(parsedLanguage)? Names[parsedLanguage] : Names.First().Value ;
                 foreach(MediaModel media in Photos)
                 {
                     // Subtitle choice: the matching language, else the first entry in the
@@ -529,8 +527,8 @@ namespace Bellabex.Modules.Dysplay.ProductSheet
         /// </summary>
         public void SendDisplayEvent()
         {
-            // Without an aggregator the zoom press is ignored.
-            if (EventAggregator != null)
+            // Without an aggregator or a selected item the zoom press is ignored.
+            if (EventAggregator != null && SelectedItemIndex >= 0)
             {
                 EventAggregator.GetEvent<DisplayImageEvent>().Publish(new DisplayImageEventArgs()
                 {

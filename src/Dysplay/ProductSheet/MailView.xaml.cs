@@ -30,8 +30,8 @@ namespace Bellabex.Modules.Dysplay.ProductSheet
         #region Private Fields
 
         /// <summary>
-        /// Set by the first manipulation delta on the keyboard or either text box. Nothing in this
-        /// class clears it, so once set, every later inertia start on those elements is swallowed.
+        /// Set by a manipulation delta on the keyboard or either text box, and cleared when that
+        /// gesture's inertia starts, so only the inertia of a drag is swallowed.
         /// </summary>
         private bool _isManipulated;
 
@@ -48,6 +48,7 @@ namespace Bellabex.Modules.Dysplay.ProductSheet
 
         public MailView()
         {
+            Loaded += OnLoaded;
             Unloaded += OnUnloaded;
 
             Dymbrary.Localization.ResourceManagerService.RegisterManager("Dysplay", Dysplay.ResourceManager, true);
@@ -272,6 +273,16 @@ namespace Bellabex.Modules.Dysplay.ProductSheet
             });
         }
 
+        /// <summary>
+        /// OnUnloaded detaches the Enter handler; a later load attaches it again, once.
+        /// </summary>
+        private void OnLoaded(object sender, RoutedEventArgs routedEventArgs)
+        {
+            if (VirtualKeyboard == null) return;
+            VirtualKeyboard.ViewModel.EnterPressed -= ViewModelOnEnterPressed;
+            VirtualKeyboard.ViewModel.EnterPressed += ViewModelOnEnterPressed;
+        }
+
         private void OnUnloaded(object sender, RoutedEventArgs routedEventArgs)
         {
             VirtualKeyboard.ViewModel.EnterPressed -= ViewModelOnEnterPressed;
@@ -343,6 +354,7 @@ namespace Bellabex.Modules.Dysplay.ProductSheet
             // still bubbles.
             if (_isManipulated)
                 e.Handled = true;
+            _isManipulated = false;
         }
     }
 }

@@ -241,13 +241,17 @@ namespace Bellabex.Modules.Dysplay.ProductSheet
             {
                 var fromAddress = text;
 
+                // The account's password comes from the host's appSettings key SmtpPassword.
+                var account = new NetworkCredential("system@mailer.example", ConfigurationManager.AppSettings["SmtpPassword"]);
                 var smtpClient = new SmtpClient
                 {
-                    // The host's appSettings keys SmtpHost and SmtpPort, else the mail provider's.
+                    // The host's appSettings keys SmtpHost, SmtpPort and SmtpEnableSsl, else the mail
+                    // provider's, over SSL.
                     Host = ConfigurationManager.AppSettings["SmtpHost"] ?? "mail.infomaniak.fr",
                     Port = int.Parse(ConfigurationManager.AppSettings["SmtpPort"] ?? "587"),
+                    EnableSsl = bool.Parse(ConfigurationManager.AppSettings["SmtpEnableSsl"] ?? "true"),
                     UseDefaultCredentials = false,
-                    Credentials = new NetworkCredential("system@mailer.example", "SMTP_PASSWORD")
+                    Credentials = account
                 };
                     
                 if (fromAddress != null)
@@ -258,12 +262,14 @@ namespace Bellabex.Modules.Dysplay.ProductSheet
                         mailBody += " \n" + "\n" + "(Mail reçu en copie)";
                     }
                     
+                    // Sent from the account that authenticates; a reply goes to the visitor.
                     var mes = new MailMessage()
                     {
-                        From = new MailAddress(fromAddress, "Bellabex"),
+                        From = new MailAddress(account.UserName, "Bellabex"),
                         Subject = MailSubject,
                         Body = mailBody
                     };
+                    mes.ReplyToList.Add(fromAddress);
 
                     foreach (string item in Addresses)
                     {
@@ -277,7 +283,11 @@ namespace Bellabex.Modules.Dysplay.ProductSheet
                         mes.Bcc.Add(fromAddress);
                     }
 
-                    smtpClient.Send(mes);
+                    using (smtpClient)
+                    using (mes)
+                    {
+                        smtpClient.Send(mes);
+                    }
                 }
                 
 

@@ -32,7 +32,7 @@ namespace Bellabex.Modules.Dysplay.ProductSheet
             ELanguage parsedLanguage;
             if (ELanguageExtensions.TryParse(ResourceManagerService.CurrentLocale.Name, out parsedLanguage))
             {
-                Name = Names.ContainsKey(parsedLanguage) ? Names[parsedLanguage] : Names[0];
+                Name = Names.ContainsKey(parsedLanguage) ? Names[parsedLanguage] : Names.First().Value;
             }
             Icon = icon;
         }

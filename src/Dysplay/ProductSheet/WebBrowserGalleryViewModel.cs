@@ -120,7 +120,7 @@ namespace Bellabex.Modules.Dysplay.ProductSheet
             if (ELanguageExtensions.TryParse(ResourceManagerService.CurrentLocale.Name, out parsedLanguage))
             {
 
-                Name = Names.ContainsKey(parsedLanguage) ? Names[parsedLanguage] : Names[0];
+                Name = Names.ContainsKey(parsedLanguage) ? Names[parsedLanguage] : Names.First().Value;
 
             }
             // The command takes the WebLink as its parameter, so the view has to bind

@@ -115,7 +115,7 @@ namespace Bellabex.Modules.Dysplay.VideoPlayer
                     _mediaState = value;
                     // IsPlayingVideo stays true for both Play and Pause. Only Stop clears it.
                     IsPlayingVideo = !IsStopped;
-                    OnPropertyChanged("State");
+                    OnPropertyChanged("MediaState");
                     // The derived flags read _mediaState, so they are raised after the field is
                     // set.
                     OnPropertyChanged("IsStopped");
