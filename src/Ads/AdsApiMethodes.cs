@@ -49,7 +49,8 @@ namespace Bellabex.Modules.Ads
                     var twilioException = new ApplicationException(message, response.ErrorException);
                     throw twilioException;
                 }
-                return response.Data;
+                // An error status with an empty body leaves Data null: a default response then.
+                return response.Data != null ? response.Data : new AdsResponse();
             }
             catch (Exception)
             {

@@ -31,7 +31,7 @@ namespace Bellabex.Modules.Ads
 
             // Downloads run before any record is touched, because UpdateAd only moves image files
             // that already sit in the temp folder.
-            DownloadMediasToTempFile(updates.Images, tempDataFolder);
+            var downloaded = DownloadMediasToTempFile(updates.Images, tempDataFolder);
             Console.WriteLine("y a des updates");
             foreach (UpdateResponse updateResponse in updates.Updates)
             {
@@ -58,9 +58,11 @@ namespace Bellabex.Modules.Ads
                         else
                         {
                             Console.WriteLine("update update");
-                            // The old file is deleted first. An unchanged image can therefore only
-                            // come back from its temp copy.
-                            ClearAd(currentAd);
+                            // The old file is deleted first, once the downloads succeeded. An
+                            // unchanged image can therefore only come back from its temp copy. After
+                            // a failed download the ad keeps its image.
+                            if (downloaded)
+                                ClearAd(currentAd);
                             UpdateAd(updates, currentAnnonce, updateResponse.Type, currentAd, pubFolder, tempDataFolder);
                         }
                     }

@@ -1,4 +1,5 @@
 using System;
+using System.Net;
 using Bellabex.Modules.GenericAdmin.Models;
 using Bellabex.Modules.GenericAdmin.UpdateModel;
 using RestSharp;
@@ -36,11 +37,13 @@ namespace Bellabex.Modules.GenericAdmin
                 request.Timeout = timeout * 1000;
                 request.AddJsonBody(updateJobject);
 
-                return restClient.Execute<CheckUpdateResponse>(request).Data;
+                // A server that cannot be reached, or no answer in time, leaves Data null.
+                return restClient.Execute<CheckUpdateResponse>(request).Data ?? throw new WebException("No answer from " + restClient.BaseUrl);
             }
             catch (Exception)
             {
-                // Exceptions caught here come back as NoNetwork with Success false.
+                // Exceptions caught here, and a missing answer, come back as NoNetwork with Success
+                // false.
                 return new CheckUpdateResponse()
                 {
                     ErrorNumber = EErrorCodes.NoNetwork,

@@ -426,6 +426,8 @@ namespace Bellabex.Modules.SnowWeather
             CloseButtonState = EButtonState.Disable;
             WidgetState = EWidgetState.WeatherPanel;
             InfoButtonState = EButtonState.Disable;
+            WeatherButtonState = EButtonState.Disable;
+            SnowButtonState = EButtonState.Disable;
         }
 
         /// <summary>
@@ -484,10 +486,9 @@ namespace Bellabex.Modules.SnowWeather
             try
             {
                 var d = (XNamespace)"http://schemas.microsoft.com/ado/2007/08/dataservices";
-                XmlReader reader = XmlReader.Create(SnowFeedUrl);
-
-                var feed = SyndicationFeed.Load(reader);
-                reader.Close();
+                SyndicationFeed feed;
+                using (XmlReader reader = XmlReader.Create(SnowFeedUrl))
+                    feed = SyndicationFeed.Load(reader);
                 // Only the first feed item is read. An empty feed throws here, which counts as a
                 // failed load.
                 var weatherElement = ((XmlSyndicationContent)feed.Items.ElementAt(0).Content).ReadContent<XElement>();
@@ -532,9 +533,9 @@ namespace Bellabex.Modules.SnowWeather
                 SnowDepthLow = snowBottomHigh.Value + "cm";
                 SnowDepthHigh = snowHighHigh.Value + "cm";
                 SnowQuality = snowAmount.Value;
-                // TimeSpan.Days truncates: 2 days 20 hours gives "<2 jours", and under 24 hours
-                // gives "<0 jours". The figure is the age of the feed date, not a measured depth.
-                SnowDepthLast48h = "<" + diff.Days + " jours";
+                // Whole days rounded up: 2 days 20 hours gives "<3 jours", and under 24 hours
+                // gives "<1 jours". The figure is the age of the feed date, not a measured depth.
+                SnowDepthLast48h = "<" + (int)Math.Ceiling(diff.TotalDays) + " jours";
                 // The mini forecast is labelled with tomorrow's date, taken from the local clock,
                 // not from the feed.
                 DateTime nextDateTime = DateTime.Now.AddDays(1);

@@ -18,6 +18,7 @@ namespace Bellabex.Modules.Weather
         #region Fields
 
         public TextBlock Date;
+        private DispatcherTimer _timer;
 
         #endregion
 
@@ -40,24 +41,29 @@ namespace Bellabex.Modules.Weather
             Date.Text = DateTime.Now.ToString("dddd dd MMMM", System.Globalization.CultureInfo.CurrentCulture);
 
             // Ticks every second, so a day change or culture change shows within a second.
-            var timer = new DispatcherTimer();
-            timer.Tick += delegate (object s, EventArgs a)
+            // One timer serves every template, and it runs only while the control is loaded.
+            if (_timer != null)
+                return;
+            _timer = new DispatcherTimer();
+            _timer.Tick += delegate (object s, EventArgs a)
             {
                 Date.Text = DateTime.Now.ToString("dddd dd MMMM", System.Globalization.CultureInfo.CurrentCulture);
                 Date.Text = CultureInfo.CurrentCulture.TextInfo.ToTitleCase(Date.Text);
             };
-            timer.Interval = new TimeSpan(0, 0, 0, 1);
-            timer.Start();
+            _timer.Interval = new TimeSpan(0, 0, 0, 1);
+            _timer.Start();
 
             // The static LocaleChanged event is subscribed only while the control is loaded, so it
             // does not keep an unloaded control alive.
             Loaded += delegate (object s, RoutedEventArgs a)
             {
                 ResourceManagerService.LocaleChanged += OnLocaleChanged;
+                _timer.Start();
             };
             Unloaded += delegate (object s, RoutedEventArgs a)
             {
                 ResourceManagerService.LocaleChanged -= OnLocaleChanged;
+                _timer.Stop();
             };
         }
 

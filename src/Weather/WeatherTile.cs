@@ -13,6 +13,7 @@ namespace Bellabex.Modules.Weather
     public class WeatherTile : Control
     {
         private TextBlock _date;
+        private DispatcherTimer _timer;
 
         static WeatherTile()
         {
@@ -40,24 +41,29 @@ namespace Bellabex.Modules.Weather
 
 
             // Re-reads the date each second, so midnight and culture changes show within a second.
-            var timer = new DispatcherTimer();
-            timer.Tick += delegate (object s, EventArgs a)
+            // One timer serves every template, and it runs only while the control is loaded.
+            if (_timer != null)
+                return;
+            _timer = new DispatcherTimer();
+            _timer.Tick += delegate (object s, EventArgs a)
             {
                 _date.Text = DateTime.Now.ToString("dddd dd MMMM", System.Globalization.CultureInfo.CurrentCulture);
                 _date.Text = CultureInfo.CurrentCulture.TextInfo.ToTitleCase(_date.Text);
             };
-            timer.Interval = new TimeSpan(0, 0, 0, 1);
-            timer.Start();
+            _timer.Interval = new TimeSpan(0, 0, 0, 1);
+            _timer.Start();
 
             // The static event is held only while loaded, so the tile can be released after
             // unload.
             Loaded += delegate (object s, RoutedEventArgs a)
             {
                 ResourceManagerService.LocaleChanged += OnLocaleChanged;
+                _timer.Start();
             };
             Unloaded += delegate (object s, RoutedEventArgs a)
             {
                 ResourceManagerService.LocaleChanged -= OnLocaleChanged;
+                _timer.Stop();
             };
         }
 

@@ -405,19 +405,15 @@ namespace Bellabex.Modules.Weather
                     CurrentWeather.EndColor = (Color)ColorConverter.ConvertFromString("#FF3FA8E3");
                     break;
                 case "04d":
-                case "09d":
-                case "10d":
-                case "11d":
                 case "13d":
                 case "50d":
                     // Cloudy Colors
                     CurrentWeather.StartColor = (Color)ColorConverter.ConvertFromString("#FF264B76");
                     CurrentWeather.EndColor = (Color)ColorConverter.ConvertFromString("#FF649CD4");
                     break;
-                case "0":
-                case "1":
-                case "2":
-                case "4":
+                case "09d":
+                case "10d":
+                case "11d":
                     // Rainy Colors
                     CurrentWeather.StartColor = (Color)ColorConverter.ConvertFromString("#FF114562");
                     CurrentWeather.EndColor = (Color)ColorConverter.ConvertFromString("#FF3888B6");

@@ -58,6 +58,28 @@ namespace Bellabex.Modules.Tests
             }
         }
 
+        [Fact]
+        public void ManageAdsUpdates_AFailedDownloadKeepsTheAdsImage()
+        {
+            using (var folder = new TempFolder())
+            {
+                var pubs = Path.Combine(folder.Path, "Pubs");
+                Directory.CreateDirectory(pubs);
+                var image = Path.Combine(pubs, "promo501.png");
+                File.WriteAllText(image, "old");
+                var ads = new FakeDbSet<Ad> { new Ad { Id = 1, Name = "Promo de la semaine", MediaPath = image } };
+                var updates = AdsWrapper.UpdateAds(1700000000, "licence");
+                foreach (var media in updates.Images)
+                    // Nothing listens on that port: the download fails.
+                    media.Url = media.Url.Replace(StandInServerFixture.BaseUrl, "http://127.0.0.1:18459");
+
+                new AdsManager().ManageAdsUpdates(updates, ads, folder.Path);
+
+                Assert.Equal("Promo du mois", ads.Single(a => a.Id == 1).Name);
+                Assert.Equal("old", File.ReadAllText(ads.Single(a => a.Id == 1).MediaPath));
+            }
+        }
+
         /// <summary>
         /// An in-memory DbSet, as a caller's DbContext would hand in.
         /// </summary>

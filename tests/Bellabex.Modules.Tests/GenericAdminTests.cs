@@ -20,6 +20,10 @@ namespace Bellabex.Modules.Tests
 
             Assert.True(wrapper.CheckUpdate(_client, 1700000000, "key").HasUpdates);
             Assert.False(wrapper.CheckUpdate(_client, 1700100000, "key").HasUpdates);
+            // Nothing listens on the next port: no network.
+            var unreachable = wrapper.CheckUpdate(new RestClient("http://127.0.0.1:18459/admin"), 1700000000, "key", 2);
+            Assert.Equal(EErrorCodes.NoNetwork, unreachable.ErrorNumber);
+            Assert.False(unreachable.Success);
         }
 
         [Fact]

@@ -48,6 +48,22 @@ namespace Bellabex.Modules.Tests
         }
 
         [Fact]
+        public void GetHoroscope_LoadsTheFeedOnce_AndHasCachedItWhenItReturns()
+        {
+            if (Directory.Exists(CacheFolder))
+                Directory.Delete(CacheFolder, true);
+            var viewModel = new HoroscopeViewModel();
+
+            var horoscope = viewModel.GetHoroscope();
+            var aries = horoscope.ZodiacSigns[0];
+
+            Assert.Equal(EHoroscopeStatus.Available, horoscope.HoroscopeStatus);
+            Assert.True(File.Exists(Path.Combine(CacheFolder, Today + "-es")));
+            Assert.Same(aries, viewModel.GetHoroscope().ZodiacSigns[0]);
+            Assert.Equal(12, horoscope.ZodiacSigns.Count);
+        }
+
+        [Fact]
         public void GetHoroscope_ReadsTodaysCachedFile()
         {
             Directory.CreateDirectory(CacheFolder);

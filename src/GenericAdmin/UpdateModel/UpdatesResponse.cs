@@ -58,6 +58,8 @@ namespace Bellabex.Modules.GenericAdmin.UpdateModel
 
         private void AddAllMedia(List<MediaObjectResponse> list,MediaDetailsResponse mediaResponse)
         {
+            // A media entry without details is skipped.
+            if (mediaResponse == null) return;
             var m = GetMediaById(mediaResponse.Id);
             if (m != null)
             {

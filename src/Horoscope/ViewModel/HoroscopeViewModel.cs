@@ -122,9 +122,11 @@ namespace Bellabex.Modules.Horoscope.ViewModel
 
                 XElement reader = XElement.Load(urlRessFeed);
                 GetHoroscope(reader);
-                // Caching runs in the background after parsing because it copies descriptions from
-                // ZodiacSigns and then rewrites this same element in place.
-                Task.Run(() => CachingHoroscope(reader));
+                _dailyHoroscope.HoroscopeStatus = EHoroscopeStatus.Available;
+                // Caching runs after parsing because it copies descriptions from ZodiacSigns and
+                // then rewrites this same element in place. It runs on this thread, as in
+                // UpdateModule, so no other load changes the signs or the folder meanwhile.
+                CachingHoroscope(reader);
 
             }
         }
