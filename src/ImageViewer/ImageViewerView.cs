@@ -103,6 +103,8 @@ namespace Bellabex.Modules.ImageViewer
         /// <summary>
         /// After a gesture, a picture smaller than the screen snaps back to normal. Otherwise each
         /// edge that leaves a gap is pulled back. Example: topLeft.X = 40 moves the image 40 left.
+        /// The gap is measured on screen, and the translation is scaled after it, so the gap is
+        /// divided by the scale.
         /// </summary>
         private void ImageOnManipulationCompleted(object sender, ManipulationCompletedEventArgs manipulationCompletedEventArgs)
         {
@@ -121,14 +123,14 @@ namespace Bellabex.Modules.ImageViewer
             Point bottomRight = uie.TransformToAncestor(this).Transform(new Point(Image.ActualWidth, Image.ActualHeight));
 
             if (topLeft.X > 0)
-                _translate.X -= topLeft.X;
+                _translate.X -= topLeft.X / _scale.ScaleX;
             else if (bottomRight.X < 1920)
-                _translate.X += 1920 - bottomRight.X;
+                _translate.X += (1920 - bottomRight.X) / _scale.ScaleX;
 
             if (topLeft.Y > 0)
-                _translate.Y -= topLeft.Y;
+                _translate.Y -= topLeft.Y / _scale.ScaleY;
             else if (bottomRight.Y < 1080)
-                _translate.Y += 1080 - bottomRight.Y;
+                _translate.Y += (1080 - bottomRight.Y) / _scale.ScaleY;
         }
 
 
@@ -151,7 +153,7 @@ namespace Bellabex.Modules.ImageViewer
 
         private void ImageOnManipulationDelta(object sender, ManipulationDeltaEventArgs e)
         {
-            ManipulateImage(e.CumulativeManipulation.Translation.X, e.CumulativeManipulation.Translation.Y, e.DeltaManipulation.Scale.X, e.DeltaManipulation.Scale.Y);
+            ManipulateImage(e.DeltaManipulation.Translation.X, e.DeltaManipulation.Translation.Y, e.DeltaManipulation.Scale.X, e.DeltaManipulation.Scale.Y);
         }
 
         /// <summary>
@@ -159,13 +161,13 @@ namespace Bellabex.Modules.ImageViewer
         /// 1950×1110. Example: width 1920 at scale 1.5 gives (2880 − 1950) / 2 = 465, so |X| must
         /// stay below 310.
         /// </summary>
-        public void ManipulateImage(double cumulativeManipulationTranslationX, double cumulativeManipulationTranslationY, double deltaManipulationScaleX, double deltaManipulationScaleY)
+        public void ManipulateImage(double deltaManipulationTranslationX, double deltaManipulationTranslationY, double deltaManipulationScaleX, double deltaManipulationScaleY)
         {
-            if (Math.Abs(_translate.X + cumulativeManipulationTranslationX) * _scale.ScaleX < (Image.ActualWidth * _scale.ScaleX - 1950) / 2)
-                _translate.X += cumulativeManipulationTranslationX;
+            if (Math.Abs(_translate.X + deltaManipulationTranslationX) * _scale.ScaleX < (Image.ActualWidth * _scale.ScaleX - 1950) / 2)
+                _translate.X += deltaManipulationTranslationX;
 
-            if (Math.Abs(_translate.Y + cumulativeManipulationTranslationY) * _scale.ScaleY < (Image.ActualHeight * _scale.ScaleY - 1110) / 2)
-                _translate.Y += cumulativeManipulationTranslationY;
+            if (Math.Abs(_translate.Y + deltaManipulationTranslationY) * _scale.ScaleY < (Image.ActualHeight * _scale.ScaleY - 1110) / 2)
+                _translate.Y += deltaManipulationTranslationY;
 
             // A zoom step is applied only if the resulting scale on either axis lies within 1.01
             // to 2. From 1.98, a step of 1.05 gives 2.079 and is dropped whole.

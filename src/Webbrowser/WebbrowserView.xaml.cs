@@ -211,13 +211,15 @@ namespace Bellabex.Modules.Webbrowser
             if (propertyChangedEventArgs.PropertyName == "FavIconUrl")
                 Dispatcher.Invoke(new Action(() => ViewModel.FavIconUrl = Browser.FavIconUrl));
 
-            // This runs for every property change, not only the three names above.
+            // This runs for every property change, not only the three names above, and updates
+            // both the current address and the links' state on the UI thread.
             if (!Dispatcher.CheckAccess())
                 Dispatcher.BeginInvoke(DispatcherPriority.Normal,
-                    new Action(() => { UpdateLinksState(Browser.currentUrl); }));
+                    new Action(() => { ViewModel.CurrentUrl = Browser.currentUrl; UpdateLinksState(Browser.currentUrl); }));
             else
             {
                 Dispatcher.Invoke(new Action(() => ViewModel.CurrentUrl = Browser.currentUrl));
+                UpdateLinksState(Browser.currentUrl);
             }
         }
 

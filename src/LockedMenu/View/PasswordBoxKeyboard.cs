@@ -208,15 +208,14 @@ namespace Bellabex.Modules.LockedMenu.View
                                 });
                         }
 						break;
-					// Detaches from the static shared model directly rather than from
-					// KeyBoardViewModel.
+					// Detaches from KeyBoardViewModel, the model it was attached to.
 					case ESpecialKey.Exit:
 						ScreenMenuViewModel.EventAggregator.GetEvent<KeyboardEvent>().Publish(new CustomKeyboardEventArgs()
 						{
 							Sender = this,
 							GotFocus = false
 						});
-						ScreenMenu.VirtualKeyBoardViewModel.OnVirtualKeyboardEvent -= ViewModelOnOnVirtualKeyboardEvent;
+						KeyBoardViewModel.OnVirtualKeyboardEvent -= ViewModelOnOnVirtualKeyboardEvent;
 						return;
 					case ESpecialKey.Backspace:
 					    if (source != null)

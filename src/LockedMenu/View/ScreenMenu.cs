@@ -81,6 +81,8 @@ namespace Bellabex.Modules.LockedMenu.View
 			if (ViewModel != null)
 			{
 				ViewModel.ResetPassword -= this.ViewModelOnResetPassword;
+				if (ViewModel.CurrentMenuViewModel != null)
+					ViewModel.CurrentMenuViewModel.PropertyChanged -= this.CurrentMenuViewModelOnPropertyChanged;
 			}
 		}
 

@@ -45,8 +45,9 @@ namespace Bellabex.Modules.SplashScreen.Views
             // The template must contain a Rectangle named "Draggable". If it is missing, rect is
             // null and the next line throws.
             Rectangle rect = Template.FindName("Draggable", this) as Rectangle;
-            // The window has no title bar, so this rectangle is the only way to move it.
-            rect.MouseDown += (d, e) => { DragMove(); };
+            // The window has no title bar, so this rectangle is the only way to move it, with the
+            // left button, which DragMove needs.
+            rect.MouseDown += (d, e) => { if (e.ChangedButton == MouseButton.Left) DragMove(); };
             // TargetUpdated fires only if the template's WelcomeText binding sets
             // NotifyOnTargetUpdated. Without that setting, text changes update silently with no
             // fade.

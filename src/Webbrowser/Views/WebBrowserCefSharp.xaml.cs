@@ -58,9 +58,10 @@ namespace Bellabex.Modules.Webbrowser.Views
             if (_customWebBrowser == null)
             {
                 _customWebBrowser = new CustomWebBrowser(ViewModel.Address);
-                windowFormHost.Child = _customWebBrowser;
-                // With JavascriptOpenWindows disabled, page scripts cannot open new windows.
+                // With JavascriptOpenWindows disabled, page scripts cannot open new windows. The
+                // settings are given before hosting creates the native browser.
                 _customWebBrowser.Browser.BrowserSettings = new BrowserSettings() { JavascriptOpenWindows = CefState.Disabled };
+                windowFormHost.Child = _customWebBrowser;
             }
             else
             {
