@@ -37,12 +37,12 @@ namespace Bellabex.Modules.Ads
         /// Any failure, whether a transport error or an exception, ends in a default-constructed
         /// response. Callers never see an exception and must check Success instead.
         /// </summary>
-        private static AdsResponse Execute<AdsResponse>(RestRequest request) where AdsResponse : new()
+        private static T Execute<T>(RestRequest request) where T : new()
         {
             try
             {
                 Console.WriteLine("execute update ads");
-                IRestResponse<AdsResponse> response = RestClient.Execute<AdsResponse>(request);
+                IRestResponse<T> response = RestClient.Execute<T>(request);
                 if (response.ErrorException != null)
                 {
                     const string message = "Error retrieving response.  Check inner details for more info.";
@@ -50,11 +50,11 @@ namespace Bellabex.Modules.Ads
                     throw twilioException;
                 }
                 // An error status with an empty body leaves Data null: a default response then.
-                return response.Data != null ? response.Data : new AdsResponse();
+                return response.Data != null ? response.Data : new T();
             }
             catch (Exception)
             {
-                return new AdsResponse();
+                return new T();
             }
         }
         public static AdsResponse UpdateAds(long timestamp, string licence, int timeout = 10)

@@ -62,7 +62,7 @@ namespace Bellabex.Modules.Horoscope.View
                     // Touch and mouse both lead to the same selection, so the wheel works with
                     // either input.
                     zodiacBtn.TouchDown += ZodiacBtn_OnTouchDown;
-                    zodiacBtn.MouseLeftButtonDown += ZodiacCapricornBtn_OnMouseLeftButtonDown;
+                    zodiacBtn.MouseLeftButtonDown += ZodiacBtn_OnMouseLeftButtonDown;
                 }
             }
         }
@@ -101,7 +101,7 @@ namespace Bellabex.Modules.Horoscope.View
             ChangeCurrentZodiacSign(sender);
         }
 
-        private void ZodiacCapricornBtn_OnMouseLeftButtonDown(object sender, MouseButtonEventArgs e)
+        private void ZodiacBtn_OnMouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
             ChangeCurrentZodiacSign(sender);
         }

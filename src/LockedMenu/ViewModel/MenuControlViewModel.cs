@@ -38,13 +38,13 @@ namespace Bellabex.Modules.LockedMenu.ViewModel
     {
         public MenuControlRebootViewModel()
         {
-            Action = Target; LocalizedLabel = new Dictionary<ELanguage, string>() { { ELanguage.Fr, "Redémarrer" }, { ELanguage.En, "Reboot" }, { ELanguage.Es, "Rearrancar" } };
+            Action = RebootComputer; LocalizedLabel = new Dictionary<ELanguage, string>() { { ELanguage.Fr, "Redémarrer" }, { ELanguage.En, "Reboot" }, { ELanguage.Es, "Rearrancar" } };
             IconData =
         Geometry.Parse(
             "M17.1,14.2c0.5-1,0.8-2.1,0.9-3.3h-2.6c-0.1,0.7-0.3,1.4-0.5,2L17.1,14.2z M14.2,14c-0.4,0.6-0.9,1-1.5,1.5l1.3,2.3c0.9-0.6,1.8-1.5,2.4-2.4L14.2,14z M11.7,16.2c-0.6,0.3-1.3,0.5-2,0.5v2.6c1.2-0.1,2.3-0.4,3.3-0.9L11.7,16.2z M8.4,16.7c-3.2-0.3-5.8-3-5.8-6.4c0-2.1,1.1-4,2.7-5.2L4,2.8c-2.4,1.6-4,4.4-4,7.5c0,4.8,3.7,8.7,8.4,9L8.4,16.7L8.4,16.7z M15.4,9.7H18c-0.1-1.2-0.4-2.3-0.9-3.3l-2.2,1.3C15.2,8.3,15.3,9,15.4,9.7z M14.2,6.6l2.3-1.3c-0.6-0.9-1.5-1.8-2.4-2.4l-1.3,2.3C13.3,5.5,13.8,6,14.2,6.6z M7.7,0h2.6v7.7H7.7V0z");
     		IsSafe = false;
 		}
-		private void Target()
+		private void RebootComputer()
 		{
 			// Restart (/r) with no delay (/t 0), forcing running applications to close (/f).
 			Process.Start("shutdown", "/r /t 0 /f");
@@ -55,14 +55,14 @@ namespace Bellabex.Modules.LockedMenu.ViewModel
     {
         public MenuControlShutdownViewModel()
         {
-            Action = Reboot; LocalizedLabel = new Dictionary<ELanguage, string>() { { ELanguage.Fr, "Arrêter" }, { ELanguage.En, "Shutdown" }, { ELanguage.Es, "Apagar" } };
+            Action = ShutdownComputer; LocalizedLabel = new Dictionary<ELanguage, string>() { { ELanguage.Fr, "Arrêter" }, { ELanguage.En, "Shutdown" }, { ELanguage.Es, "Apagar" } };
             IconData =
 			Geometry.Parse(
 				"M18,10.3c0,5-4,9-9,9s-9-4-9-9c0-3.1,1.6-5.8,4-7.5l1.3,2.2c-1.6,1.2-2.7,3.1-2.7,5.2c0,3.6,2.9,6.4,6.4,6.4s6.4-2.9,6.4-6.4c0-2.1-1.1-4-2.7-5.2L14,2.8C16.4,4.4,18,7.2,18,10.3z M7.7,7.7h2.6V0H7.7V7.7z");
     		IsSafe = false;
 		}
 
-		private void Reboot()
+		private void ShutdownComputer()
 		{
 			// Power off (/s) with no delay, forcing running applications to close.
 			Process.Start("shutdown", "/s /t 0 /f");

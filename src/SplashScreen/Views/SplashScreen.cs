@@ -51,11 +51,11 @@ namespace Bellabex.Modules.SplashScreen.Views
             // TargetUpdated fires only if the template's WelcomeText binding sets
             // NotifyOnTargetUpdated. Without that setting, text changes update silently with no
             // fade.
-            Binding.AddTargetUpdatedHandler(Template.FindName("WelcomeText", this) as DependencyObject, TextBlock_OnSourceUpdated);
+            Binding.AddTargetUpdatedHandler(Template.FindName("WelcomeText", this) as DependencyObject, TextBlock_OnTargetUpdated);
         }
 
         private bool _animating;
-        private void TextBlock_OnSourceUpdated(object sender, DataTransferEventArgs e)
+        private void TextBlock_OnTargetUpdated(object sender, DataTransferEventArgs e)
         {
             // While a fade is running, further text changes still show but do not start another
             // fade.
