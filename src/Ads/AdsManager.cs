@@ -158,8 +158,8 @@ namespace Bellabex.Modules.Ads
                         if (!File.Exists(fileUrl) || new FileInfo(fileUrl).Length != fileResponse.Size)
                         {
                             client.DownloadFile(new Uri(string.Format(fileResponse.Url)), fileUrl);
-                            var file2 = Path.ChangeExtension(fileUrl, Path.GetExtension(fileResponse.Url));
-                            File.Move(fileUrl, file2);
+                            var newFileUrl = Path.ChangeExtension(fileUrl, Path.GetExtension(fileResponse.Url));
+                            File.Move(fileUrl, newFileUrl);
                         }
                     }
                     catch (Exception)

@@ -508,16 +508,16 @@ namespace Bellabex.Modules.SnowWeather
                 // their title attribute is read. If the text is not well-formed or has no title,
                 // the refresh fails.
                 var icon = XElement.Parse(weatherElement.Element(d + "CIELHIVER").Value).Attribute("title");
-                var icon2 = XElement.Parse(weatherElement.Element(d + "CIELJ1HIVER").Value).Attribute("title");
+                var nextDayIcon = XElement.Parse(weatherElement.Element(d + "CIELJ1HIVER").Value).Attribute("title");
                 var comment = XElement.Parse(weatherElement.Element(d + "SKIA").Value).Attribute("title");
 
                 // Convert.ToDateTime parses with the current culture, so the date format in the
                 // feed must match the kiosk's culture.
-                DateTime ms = Convert.ToDateTime(LastUpdate.Value);
+                DateTime lastUpdateDate = Convert.ToDateTime(LastUpdate.Value);
 
                 // This difference is in local time. It goes negative if the feed date is in the
                 // future.
-                TimeSpan diff = DateTime.Now - ms;
+                TimeSpan diff = DateTime.Now - lastUpdateDate;
 
                 CommGene = comment.Value;
 
@@ -555,7 +555,7 @@ namespace Bellabex.Modules.SnowWeather
                     new MiniForecastViewModel
                     {
                         Date = "J+1 : " + date,
-                        Icon = GetImagePath32ByIconName(icon2.Value)
+                        Icon = GetImagePath32ByIconName(nextDayIcon.Value)
                     }
                 };
                 IsLoaded = true;

@@ -83,10 +83,10 @@ namespace Bellabex.Modules.Weather
                 Console.WriteLine(this.CurrentWeather); 
                 if (this.CurrentWeather != null)
                 {
-                    Object obj = _conditionResources.GetObject("Code_" + this.CurrentWeather.ConditionCode, System.Globalization.CultureInfo.CurrentCulture);
+                    Object condition = _conditionResources.GetObject("Code_" + this.CurrentWeather.ConditionCode, System.Globalization.CultureInfo.CurrentCulture);
                     // When the lookup finds nothing, the previously shown condition text is kept.
-                    if (obj != null)
-                        this.CurrentWeather.Condition = obj.ToString();
+                    if (condition != null)
+                        this.CurrentWeather.Condition = condition.ToString();
 
                     this.CurrentWeather.DayOfWeek = DateTime.Now.ToString("dddd", CultureInfo.CurrentCulture);
                     // Some cultures give lowercase day names. For example "lundi" becomes "Lundi".
@@ -152,14 +152,14 @@ namespace Bellabex.Modules.Weather
             // Values are parsed with en-US so a "." decimal works whatever the kiosk culture is.
             // Pressure arrives in inHg, e.g. 30.00 × 33.8638866667 = 1015.9, shown as "1015 mb".
             // An unparsable value shows "N/A".
-            CurrentWeather.Pressure = double.TryParse(atmoElement.Attribute("pressure").Value, NumberStyles.Number, CultureInfo.CreateSpecificCulture("en-US"), out double result) ? Math.Floor(result * 33.8638866667) + " mb" : "N/A";
+            CurrentWeather.Pressure = double.TryParse(atmoElement.Attribute("pressure").Value, NumberStyles.Number, CultureInfo.CreateSpecificCulture("en-US"), out double pressure) ? Math.Floor(pressure * 33.8638866667) + " mb" : "N/A";
             // Fahrenheit to Celsius, floored: 50 gives 10, 33 gives 0, and 30 gives -1.11, shown
             // as "-2°".
-            CurrentWeather.Chill = double.TryParse(windElement.Attribute("chill").Value, NumberStyles.Number, CultureInfo.CreateSpecificCulture("en-US"), out double result1) ? Math.Floor((result1 - 32) / 1.8) + "°" : "N/A";
-            CurrentWeather.Direction = double.TryParse(windElement.Attribute("direction").Value, NumberStyles.Number, CultureInfo.CreateSpecificCulture("en-US"), out double result2) ? DegToCompass(result2) : "N/A";
+            CurrentWeather.Chill = double.TryParse(windElement.Attribute("chill").Value, NumberStyles.Number, CultureInfo.CreateSpecificCulture("en-US"), out double chill) ? Math.Floor((chill - 32) / 1.8) + "°" : "N/A";
+            CurrentWeather.Direction = double.TryParse(windElement.Attribute("direction").Value, NumberStyles.Number, CultureInfo.CreateSpecificCulture("en-US"), out double direction) ? DegToCompass(direction) : "N/A";
             // mph to km/h, floored: 10 × 1.609344 = 16.09, shown as "16 km/h".
-            CurrentWeather.Wind = double.TryParse(windElement.Attribute("speed").Value, NumberStyles.Number, CultureInfo.CreateSpecificCulture("en-US"), out double result3) ? Math.Floor(result3 * 1.609344) + " km/h" : "N/A";
-            CurrentWeather.TempC = double.TryParse(conditionElement.Attribute("temp").Value, NumberStyles.Number, CultureInfo.CreateSpecificCulture("en-US"), out double result4) ? Math.Floor((result4 - 32) / 1.8) + "°" : "N/A";
+            CurrentWeather.Wind = double.TryParse(windElement.Attribute("speed").Value, NumberStyles.Number, CultureInfo.CreateSpecificCulture("en-US"), out double speed) ? Math.Floor(speed * 1.609344) + " km/h" : "N/A";
+            CurrentWeather.TempC = double.TryParse(conditionElement.Attribute("temp").Value, NumberStyles.Number, CultureInfo.CreateSpecificCulture("en-US"), out double temp) ? Math.Floor((temp - 32) / 1.8) + "°" : "N/A";
             // The lookup result is dereferenced directly, so a code with no resource entry throws.
             _conditionResources = Properties.WeatherResources.ResourceManager;
             CurrentWeather.Condition = Properties.WeatherResources.ResourceManager.GetObject("Code_" + CurrentWeather.ConditionCode, System.Globalization.CultureInfo.CurrentCulture).ToString();
@@ -289,7 +289,7 @@ namespace Bellabex.Modules.Weather
         /// </summary>
         public string DegToCompass(double num)
         {
-            double val = (double)Math.Floor((num / 22.5) + 0.5);
+            double val = Math.Floor((num / 22.5) + 0.5);
             string[] arr = { "N", "NNE", "NE", "ENE", "E", "ESE", "SE", "SSE", "S", "SSW", "SW", "WSW", "W", "WNW", "NW", "NNW" };
             Console.WriteLine("7");
             return arr[(int)(val % 16)];

@@ -267,11 +267,11 @@ namespace Bellabex.Modules.Webbrowser
             KeyboardTranslationRange = 500;
         }
 
-        private void GoToUrl(string obj)
+        private void GoToUrl(string url)
         {
             // The URL travels as the event sender, not in the EventArgs, so handlers must read it
             // from sender.
-            UrlRequest?.Invoke(obj, new EventArgs());
+            UrlRequest?.Invoke(url, new EventArgs());
         }
 
 

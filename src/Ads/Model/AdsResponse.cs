@@ -27,12 +27,12 @@ namespace Bellabex.Modules.Ads.Model
                 var medias = new List<MediaObjectResponse>();
                 foreach (UpdateResponse update in Updates)
                 {
-                    foreach (Annonce ads in update.Annonces)
+                    foreach (Annonce annonce in update.Annonces)
                     {
-                        if (!ads.Deleted)
+                        if (!annonce.Deleted)
                         {
-                            if (ads.Image != null)
-                                medias.Add(ads.Image);
+                            if (annonce.Image != null)
+                                medias.Add(annonce.Image);
                         }
                     }
                 }

@@ -37,7 +37,7 @@ namespace Bellabex.Modules.Dysplay.ProductSheet
             Icon = icon;
         }
 
-        private void OnPdfStart(MediaModel obj)
+        private void OnPdfStart(MediaModel media)
         {
             // Publishes only once SetEventAggregator has been called.
             if (EventAggregator != null)
@@ -45,7 +45,7 @@ namespace Bellabex.Modules.Dysplay.ProductSheet
                 EventAggregator.GetEvent<DisplayImageEvent>().Publish(new DisplayImageEventArgs()
                 {
                     Sender = this,
-                    Media = obj
+                    Media = media
                 });
             }
         }

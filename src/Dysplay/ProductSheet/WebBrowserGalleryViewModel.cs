@@ -137,7 +137,7 @@ namespace Bellabex.Modules.Dysplay.ProductSheet
             ResourceManagerService.LocaleChanged += OnLocaleChanged;
         }
 
-        private void OnWebBrowserOpening(WebLink obj)
+        private void OnWebBrowserOpening(WebLink webLink)
         {
             // Without an aggregator, opening a link does nothing.
             if (EventAggregator != null)
@@ -145,7 +145,7 @@ namespace Bellabex.Modules.Dysplay.ProductSheet
                 EventAggregator.GetEvent<OpenWebBrowserEvent>().Publish(new OpenWebBrowserEventArgs()
                 {
                     Sender = this,
-                    Media = obj
+                    Media = webLink
                 });
             }
         }

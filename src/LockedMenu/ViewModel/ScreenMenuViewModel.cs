@@ -139,11 +139,11 @@ namespace Bellabex.Modules.LockedMenu.ViewModel
         /// One focus flag drives the keyboard, the password field and the menu together, so they
         /// show and hide as a unit.
         /// </summary>
-        private void OnFocusChanged(CustomKeyboardEventArgs obj)
+        private void OnFocusChanged(CustomKeyboardEventArgs args)
         {
-            IsKeyboardVisible = obj.GotFocus;
-            CurrentMenuViewModel.PasswordVisible = obj.GotFocus;
-            MenuVisibility = obj.GotFocus;
+            IsKeyboardVisible = args.GotFocus;
+            CurrentMenuViewModel.PasswordVisible = args.GotFocus;
+            MenuVisibility = args.GotFocus;
         }
 
         private void CloseButton()

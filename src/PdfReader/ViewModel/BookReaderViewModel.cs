@@ -69,11 +69,11 @@ namespace Bellabex.Modules.PdfReader.ViewModel
 
     void AddImage (string img)
     {
-      var bi3 = new BitmapImage (new Uri (img));
+      var bitmap = new BitmapImage (new Uri (img));
 
       var image = new Image
       {
-        Source = bi3,
+        Source = bitmap,
         Stretch = Stretch.Uniform
       };
 
@@ -81,14 +81,14 @@ namespace Bellabex.Modules.PdfReader.ViewModel
       // height at 900. For a 1000x1400 page: 1920/2100 ≈ 0.914, then 0.914*1400+50 > 900, so
       // 900/1450 ≈ 0.621.
       double ratio = 1f;
-      if ((bi3.PixelWidth + 50) * 2 > 1920)
-        ratio = 1920d / ((bi3.PixelWidth + 50) * 2);
-      if (ratio * bi3.PixelHeight + 50f > 900)
-        ratio = 900d / (bi3.PixelHeight + 50);
+      if ((bitmap.PixelWidth + 50) * 2 > 1920)
+        ratio = 1920d / ((bitmap.PixelWidth + 50) * 2);
+      if (ratio * bitmap.PixelHeight + 50f > 900)
+        ratio = 900d / (bitmap.PixelHeight + 50);
 
       // Every added page overwrites the size, so the last page decides it.
-      BookReaderWidth = ratio * bi3.PixelWidth * 2;
-      BookReaderHeight = ratio * bi3.PixelHeight;
+      BookReaderWidth = ratio * bitmap.PixelWidth * 2;
+      BookReaderHeight = ratio * bitmap.PixelHeight;
 
       RenderOptions.SetBitmapScalingMode (image,
         BitmapScalingMode.HighQuality);

@@ -43,10 +43,10 @@ namespace Bellabex.Modules.Expressyon.Data.Updates
             string configPath = Path.Combine(folder, "config.xml");
             if (File.Exists(configPath))
             {
-                XElement xElement = XElement.Load(configPath);
-                IEnumerable<XElement> elements = xElement.Descendants("appSettings");
-                XElement xElement2 = elements.Descendants().FirstOrDefault((XElement x) => x.Attribute("key").Value == "StartUrl");
-                string urlInXml = xElement2?.Attribute("value")?.Value;
+                XElement config = XElement.Load(configPath);
+                IEnumerable<XElement> elements = config.Descendants("appSettings");
+                XElement startUrlElement = elements.Descendants().FirstOrDefault((XElement x) => x.Attribute("key").Value == "StartUrl");
+                string urlInXml = startUrlElement?.Attribute("value")?.Value;
                 // With no StartUrl entry urlInXml is null, which differs from any non-null url, so
                 // the file is rebuilt.
                 if (urlInXml != url)
