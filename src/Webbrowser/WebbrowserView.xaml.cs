@@ -578,10 +578,10 @@ namespace Bellabex.Modules.Webbrowser
                 var viewmodel = linkButton.DataContext as LinkButtonViewModel;
 
                 if (viewmodel.BelongTo(currentUrl))
-                    VisualStateManager.GoToState((FrameworkElement)linkButton, "Highlighted", false);
+                    VisualStateManager.GoToState(linkButton, "Highlighted", false);
                 else
                 {
-                    VisualStateManager.GoToState((FrameworkElement)linkButton, "NotHighlighted", false);
+                    VisualStateManager.GoToState(linkButton, "NotHighlighted", false);
                     notHighlighted++;
                 }
             }
@@ -589,7 +589,7 @@ namespace Bellabex.Modules.Webbrowser
             {
                 foreach (LinkButton linkButton in ViewModel.LinkButtons)
                 {
-                    VisualStateManager.GoToState((FrameworkElement)linkButton, "Highlighted", false);
+                    VisualStateManager.GoToState(linkButton, "Highlighted", false);
                 }
             }
         }

@@ -432,8 +432,7 @@ namespace Bellabex.Modules.Dysplay.ProductSheet
 
         void GdPhoto_OnManipulationCompleted(object sender, ManipulationCompletedEventArgs e)
         {
-            var totalY = e.TotalManipulation.Translation.Y;
-            this.HandleVerticalManipulationCompleted(totalY);
+            this.HandleVerticalManipulationCompleted(e.TotalManipulation.Translation.Y);
             _captureTouch = false;
         }
 

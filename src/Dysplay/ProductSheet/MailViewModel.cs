@@ -235,12 +235,10 @@ namespace Bellabex.Modules.Dysplay.ProductSheet
         /// Returns false on any exception, including bad recipient strings and SMTP errors. Nothing
         /// is rethrown.
         /// </summary>
-        public bool SendEmail(string text)
+        public bool SendEmail(string fromAddress)
         {
             try
             {
-                var fromAddress = text;
-
                 // The account's password comes from the host's appSettings key SmtpPassword.
                 var account = new NetworkCredential("system@mailer.example", ConfigurationManager.AppSettings["SmtpPassword"]);
                 var smtpClient = new SmtpClient

@@ -41,9 +41,7 @@ namespace Bellabex.Modules.Dysplay.ProductSheet
         {
             // TileImageLoader.Cache is static, so every map in the process shares this file cache
             // under the user's application data folder, and each new MapView replaces it.
-            ImageFileCache cache = new ImageFileCache("DysplayCaching", _appDataFolder);
-
-            TileImageLoader.Cache = cache;
+            TileImageLoader.Cache = new ImageFileCache("DysplayCaching", _appDataFolder);
 
             if (ViewModel != null)
             {

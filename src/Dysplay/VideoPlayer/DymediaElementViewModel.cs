@@ -252,7 +252,6 @@ namespace Bellabex.Modules.Dysplay.VideoPlayer
         /// <param name="e"></param>
         private void ProgressTimer_Tick(object sender, EventArgs e)
         {
-            bool updated = IsPlaying;
         }
     }
 }
